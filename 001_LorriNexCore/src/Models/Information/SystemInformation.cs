@@ -1,0 +1,29 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Security.Cryptography.X509Certificates;
+using LorriNex.Core.APIModels;
+using LorriNex.Core.Enums;
+using LorriNex.Core.Functions;
+
+namespace LorriNex.Core.Models.Information
+{
+    /// <summary>
+    /// Useful information on the operating system environment
+    /// </summary>
+    public class SystemInformation
+    {
+        /// <summary>
+        /// System Platform Type - Desktop or CommandLine
+        /// </summary>
+        public CommonEnums.PlatformType SystemPlatform { get; } = SharedFunctions.GetPlatformType();
+
+        /// <summary>
+        /// Description of the operating system
+        /// </summary>
+        public string OsBuildVersion { get; } = RuntimeInformation.OSDescription;
+        /// <summary>
+        /// Version of the operating system
+        /// </summary>
+        public string OsBuildDescription { get; } = Environment.OSVersion.Version.ToString();
+    }
+}

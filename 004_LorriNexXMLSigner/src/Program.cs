@@ -1,0 +1,23 @@
+using Avalonia;
+using Avalonia.Logging.Serilog;
+
+namespace LorriNex.XMLSigner
+{
+    /// <summary>
+    /// Main blocks in StartWithClassicDesktopLifetime until the desktop lifetime shuts down.
+    /// </summary>
+    internal class Program
+    {
+        // Initialization code. Don't use any Avalonia, third-party APIs or any
+        // SynchronizationContext-reliant code before AppMain is called: things aren't initialized
+        // yet and stuff might break.
+        public static void Main(string[] args) => BuildAvaloniaApp()
+            .StartWithClassicDesktopLifetime(args);
+
+        // Avalonia configuration, don't remove; also used by visual designer.
+        public static AppBuilder BuildAvaloniaApp()
+            => AppBuilder.Configure<App>()
+                .UsePlatformDetect()
+                .LogToDebug();
+    }
+}

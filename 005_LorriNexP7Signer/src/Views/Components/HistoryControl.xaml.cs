@@ -1,0 +1,22 @@
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Markup.Xaml;
+
+namespace LorriNex.P7Signer.Views.Components
+{
+    public class HistoryControl : UserControl
+    {
+        public HistoryControl()
+        {
+            this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// Loads the paired XAML, which creates its own MainWindowViewModel DataContext.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            AvaloniaXamlLoader.Load(this);
+        }
+    }
+}
