@@ -142,50 +142,8 @@ namespace LorriNex.Home
         }
 
         /// <summary>
-        /// Returns a non-success result without calling the API when the server URL is malformed,
-        /// empty or unreachable.
+        /// Signs in again with the stored credentials (LicenseUtils.Login).
         /// </summary>
-        private static async Task<LoginResponse> Login(LorriNexConfig config)
-        {
-            if (!Uri.IsWellFormedUriString(config.SettingsInformation.ServerUrl, UriKind.RelativeOrAbsolute) 
-                || config.SettingsInformation.ServerUrl.IsNullOrEmpty() 
-                || !NetworkUtils.CheckForInternetConnection(config.SettingsInformation.ServerUrl))
-            {
-                return new LoginResponse{ResultField = "failure"};
-            }
-            
-            var result = await ApiHelper.GetLorriNexApi().Login(new LoginRequest
-            {
-                UserNameField = config.UserInfo.Email.ToLowerInvariant(),
-                PasswordField = config.UserInfo.Password.DecryptSfText()
-            }, Assembly.GetEntryAssembly()?.GetName().Name ?? "",
-            Assembly.GetEntryAssembly()?.GetName().Version?.ToString() ?? "",
-            Bootstrapper.Resolve<LorriNexConfig>().InstallId);
-
-            if (result.ResultField.ToLower() != "success")
-                return new LoginResponse{ResultField = "failed"};
-
-            config.UserInfo ??= new();
-            
-            // The token is written into the config first because the user-info request below needs
-            // it.
-            config.UserInfo.Token = result.TokenField.TokenField;
-            config.UserInfo.TokenExpiry = result.TokenField.TokenExpiryField;
-
-            var response = await ApiHelper.GetLorriNexApi().GetUserInfo(new GetUserInfoRequest
-            {
-                TokenField = result.TokenField,
-                UserEmailField = config.UserInfo.Email
-            }, Assembly.GetEntryAssembly()?.GetName().Name ?? "",
-            Assembly.GetEntryAssembly()?.GetName().Version?.ToString() ?? "",
-            Bootstrapper.Resolve<LorriNexConfig>().InstallId);
-            
-            config.UserInfo.FullUserInfo = response;
-            
-            // The config is saved only after both API calls return.
-            await ConfigManager.UpdateConfig(config);
-
-            return result;
-        }
+        private static Task<LoginResponse> Login(LorriNexConfig config) => LicenseUtils.Login(config);
     }
 }

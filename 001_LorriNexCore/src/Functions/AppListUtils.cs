@@ -81,7 +81,7 @@ namespace LorriNex.Core.Functions
                 // ignored
             }
 
-            var cdnApi = ApiHelper.GetCdnApi("https://dev.vendor.example/CDN");
+            var cdnApi = ApiHelper.GetCdnApi(config.SettingsInformation.ServerUrl + "CDN");
             try
             {
                 config.KnownApplications ??= new List<ApplicationInformation>();
@@ -117,12 +117,12 @@ namespace LorriNex.Core.Functions
                         configAppsToRemove.Add(currentApp);
                         if (copyResult == null)
                             continue;
-                        copyResult.UpdateVersion = $"{update.Version};https://dev.vendor.example/CDN/{update.UpdateUrl}";
+                        copyResult.UpdateVersion = $"{update.Version};{config.SettingsInformation.ServerUrl}CDN/{update.UpdateUrl}";
                         configAppsToAdd.Add(copyResult);
                     }
                     else
                     {
-                        var toAdd = new ApplicationInformation(update, iconLocation, iconDisabledLocation, "https://dev.vendor.example/");
+                        var toAdd = new ApplicationInformation(update, iconLocation, iconDisabledLocation, config.SettingsInformation.ServerUrl);
                         toAdd.UpdateVersion ??= "";
                         if (toAdd.DelimitedName == "LorriNex;Home")
                             toAdd.IsInstalled = true;

@@ -13,16 +13,16 @@ namespace LorriNex.Core.Functions
         /// <summary>
         /// Returns the first descendant of type T whose Name equals name, or null if none matches.
         /// </summary>
-        public static T GetVisualDescendant<T>(this IControl control, string name)
+        public static T GetVisualDescendant<T>(this Control control, string name)
             where T : class =>
             control.GetVisualDescendants()
                 .Where(visual => visual is T)
-                .FirstOrDefault(visual => (visual as IControl)?.Name == name) as T;
+                .FirstOrDefault(visual => (visual as Control)?.Name == name) as T;
 
         /// <summary>
         /// Returns the first descendant of type T, or null if there is none.
         /// </summary>
-        public static T GetVisualDescendant<T>(this IControl control)
+        public static T GetVisualDescendant<T>(this Control control)
             where T : class =>
             control.GetVisualDescendants()
                 .Where(visual => visual is T)

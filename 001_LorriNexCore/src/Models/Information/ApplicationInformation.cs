@@ -96,5 +96,10 @@ namespace LorriNex.Core.Models.Information
             this.IconLocation = iconLocation;
             this.IconLocationDisabled = iconLocationDisabled;
         }
+
+        /// <summary>
+        /// A shallow copy of this entry.
+        /// </summary>
+        public ApplicationInformation Copy() => (ApplicationInformation) MemberwiseClone();
     }
 }

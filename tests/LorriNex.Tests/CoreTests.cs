@@ -1,0 +1,56 @@
+using System.Globalization;
+using System.IO;
+using LorriNex.Core.Functions;
+using LorriNex.Core.Models;
+using LorriNex.Core.Models.Configs;
+using LorriNex.Translations;
+using Xunit;
+
+namespace LorriNex.Tests
+{
+    public class CoreTests
+    {
+        [Fact]
+        public void ConfigSavedReadsBackAndADamagedFileFallsBackToDefaults()
+        {
+            TestSupport.UpdateConfig(config => config.SettingsInformation.ServerUrl = "http://127.0.0.1:1/");
+            Assert.Equal("http://127.0.0.1:1/", ConfigManager.GetConfigData<LorriNexConfig>(new LorriNexConfig()).SettingsInformation.ServerUrl);
+
+            File.WriteAllText(CommonVars.ConfigDir + ".config", "not a config");
+            var config = ConfigManager.GetConfigData<LorriNexConfig>(new LorriNexConfig());
+            Assert.Equal("", config.SettingsInformation.ServerUrl);
+            Assert.Equal("en", config.SettingsInformation.Language);
+        }
+
+        [Fact]
+        public void VersionComparerOrdersEachPartAndIgnoresMalformedVersions()
+        {
+            var comparer = new LorriNexVersionComparer();
+            Assert.True(comparer.Compare("1.2.3.4", "1.2.3.10") < 0);
+            Assert.True(comparer.Compare("2.0.0.0", "1.9.9.9") > 0);
+            Assert.Equal(0, comparer.Compare("1.2.3.4", "1.2.3.4"));
+            Assert.Equal(0, comparer.Compare("1.2", "1.2.3.4"));
+        }
+
+        [Fact]
+        public void TranslatedFallsBackToTheCallersTextAndEnglishIsOffered()
+        {
+            CultureInfo.CurrentUICulture = new CultureInfo("de");
+            Assert.Equal("Save", "saveBtn".Translated("Save"));
+            Assert.Equal("saveBtn", LanguageUtils.Translated("saveBtn"));
+            Assert.Contains(LanguageUtils.GetSupportedToolsetLanguages(), culture => culture.Name == "en");
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task ValidateLicenseRequiresALoginWhenNoneIsSaved()
+        {
+            TestSupport.UpdateConfig(config =>
+            {
+                config.SettingsInformation.ServerUrl = "";
+                config.UserInfo.Email = "";
+                config.UserInfo.Token = "";
+            });
+            Assert.Equal("LoginRequired", await LicenseUtils.ValidateLicense(new[] {"3", "4"}));
+        }
+    }
+}
