@@ -109,7 +109,7 @@ namespace LorriNex.Core.Functions
                 File.Move(configFile, (configFile + ".bak").GetAvailableFileName(), true);
             }
 
-            UpdateConfig(config.DefaultData);
+            Task.Run(() => UpdateConfig(config.DefaultData)).Wait();
         }
     }
 }
