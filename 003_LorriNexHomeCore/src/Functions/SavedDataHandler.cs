@@ -101,7 +101,7 @@ namespace LorriNex.Home.Core.Functions
                     {
                         ObjectType = type,
                         RelativeFilePath = relativePath,
-                        UniqueName = uniqueName,
+                        UniqueName = uniqueName ?? "",
                         Expiry = DateTime.UtcNow + TimeSpan.FromDays(14)
                     });
 

@@ -1,15 +1,14 @@
 using Microsoft.EntityFrameworkCore;
-using LorriNex.Core.Utilities;
+using LorriNex.Core.Enums;
 using LorriNex.Home.Core.Data.Entities.Base;
-using LorriNex.Home.Core.Methods;
-using LorriNex.Home.Core.Utils.Action;
 using System;
+using System.ComponentModel.DataAnnotations.Schema;
 
 namespace LorriNex.Home.Core.Data.Entities
 {
     /// <summary>
-    /// Row of the pendingDocs table; every column is nullable except the key, the int fields and
-    /// the bools, so a missing server value stored here reads back as null, zero or false.
+    /// Row of the pendingDocs table; the model marks every text column required, though the
+    /// columns Initial_DB made still accept null.
     /// </summary>
     public class PendingDocumentEntity : BaseEntity<long>
     {
@@ -38,6 +37,21 @@ namespace LorriNex.Home.Core.Data.Entities
         public String? RequestedUserEmailField { get; set; }
 
         public String? StatusField { get; set; }
+
+        public String? UserEmailField { get; set; }
+
+        /// <summary>
+        /// Ticked in the pending list; not stored.
+        /// </summary>
+        [NotMapped]
+        public bool Selected { get; set; }
+
+        /// <summary>
+        /// ActionRequiredField read as an action; text that names none gives NotApplicable.
+        /// </summary>
+        [NotMapped]
+        public DocumentActions ActionRequired =>
+            Enum.TryParse(ActionRequiredField, true, out DocumentActions action) ? action : DocumentActions.NotApplicable;
 
         public PendingDocumentEntity() : base() { }
     }

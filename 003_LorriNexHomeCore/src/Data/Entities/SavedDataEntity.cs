@@ -1,12 +1,9 @@
 using Microsoft.EntityFrameworkCore;
 using Refit;
-using LorriNex.Core.Utilities;
 using LorriNex.Home.Core.Data;
 using LorriNex.Home.Core.Data.Entities;
 using LorriNex.Home.Core.Data.Entities.Base;
-using LorriNex.Home.Core.Database;
-using LorriNex.Home.Core.Methods;
-using LorriNex.Home.Core.Web;
+using System;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace LorriNex.Home.Core.Data.Entities
@@ -25,6 +22,11 @@ namespace LorriNex.Home.Core.Data.Entities
         /// Stored as text exactly as given; the table keeps no file contents, only this path.
         /// </summary>
         public string? RelativeFilePath { get; set; }
+
+        /// <summary>
+        /// After this (UTC) a save under the same UniqueName makes a new entry.
+        /// </summary>
+        public DateTime Expiry { get; set; }
 
         public SavedDataEntity() : base() { }
     }
