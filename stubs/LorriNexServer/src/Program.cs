@@ -26,12 +26,13 @@ namespace LorriNexServer
         public static WebApplication Build(string[] args)
         {
             var builder = WebApplication.CreateBuilder(args);
-            builder.Logging.SetMinimumLevel(LogLevel.Warning);
+            builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
             builder.Services.AddSignalR();
             builder.Services.AddSingleton(services => LorriNexApi.Load(args.Last(arg => arg.EndsWith(".json")),
                 services.GetRequiredService<IHubContext<NotificationHub>>()));
             builder.Services.AddSingleton<TimeStampAuthority>();
             var app = builder.Build();
+            app.Services.GetRequiredService<LorriNexApi>();
 
             // The client joins a server URL ending in "/" with paths starting with one.
             app.Use((context, next) =>
