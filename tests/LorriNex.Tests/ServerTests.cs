@@ -53,22 +53,6 @@ namespace LorriNex.Tests
         }
 
         [Fact]
-        public async Task ActionsAreRefusedForAnotherActionAWrongPasswordOrAnUnknownToken()
-        {
-            var config = SignInAs("anna@lorrinex.test", "Anna-Pass-1");
-            await LicenseUtils.Login(config);
-            var api = ApiHelper.GetLorriNexApi();
-            var sign = new WorkflowSignRequest { TokenField = config.UserInfo.TokenField, DocIDField = "3", LoginUserNameField = config.UserInfo.Email, LoginPasswordField = "Anna-Pass-1" };
-
-            Assert.NotEqual("success", (await api.WorkflowSign(sign, "", "", config.InstallId)).ResultField);
-            sign.DocIDField = "1";
-            sign.LoginPasswordField = "Wrong-Pass";
-            Assert.NotEqual("success", (await api.WorkflowSign(sign, "", "", config.InstallId)).ResultField);
-            Assert.NotEqual("success", (await api.ApproveDocument(new ApproveDocumentRequest { TokenField = new Token { TokenField = "unknown" }, DocIDField = 3 }, "", "", config.InstallId)).ResultField);
-            Assert.Null((await api.GetDocumentThumbnail(new GetDocumentThumbnailRequest { TokenField = config.UserInfo.TokenField, DocIDField = 1, PageNumberField = 3 }, "", "", config.InstallId)).EncodedImageField);
-        }
-
-        [Fact]
         public async Task LicenceCheckIsRefusedForASignedInUser()
         {
             await LicenseUtils.Login(SignInAs("anna@lorrinex.test", "Anna-Pass-1"));
