@@ -32,7 +32,7 @@ namespace LorriNex.XMLSigner
             {
                 Bootstrapper.Init(resolver =>
                 {
-                    resolver.Register(() => ConfigManager.GetConfigData(new LorriNexConfig()));
+                    resolver.Register(() => ConfigManager.GetConfigData<LorriNexConfig>(new LorriNexConfig()));
                 });
 
                 // Best-effort: an install-registration failure or an unknown language name is

@@ -1,5 +1,5 @@
 using Avalonia;
-using Avalonia.Logging.Serilog;
+using Avalonia.ReactiveUI;
 
 namespace LorriNex.XMLSigner
 {
@@ -18,6 +18,7 @@ namespace LorriNex.XMLSigner
         public static AppBuilder BuildAvaloniaApp()
             => AppBuilder.Configure<App>()
                 .UsePlatformDetect()
-                .LogToDebug();
+                .LogToTrace()
+                .UseReactiveUI();
     }
 }

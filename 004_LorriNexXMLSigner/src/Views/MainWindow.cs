@@ -72,7 +72,7 @@ namespace LorriNex.XMLSigner.Views
             {
                 ViewModel.HashAlgorithm = System.Enum.Parse<SigningAlgorithm>(hashSelectionBox.SelectedItem as string ?? "SHA256");
             };
-            hashSelectionBox.Items = System.Enum.GetNames(typeof(SigningAlgorithm));
+            hashSelectionBox.ItemsSource = System.Enum.GetNames(typeof(SigningAlgorithm));
             hashSelectionBox.SelectedItem = "SHA256";
             
             FileListBox = SigningControl.FindControl<ListBox>("FileList");
@@ -109,11 +109,11 @@ namespace LorriNex.XMLSigner.Views
             {
                 ViewModel.GetCerts(exc =>
                 {
-                    MessageBox.Show(this, "", LanguageUtils.Translated(exc, "Something went wrong."), MessageBoxButtons.Ok);
+                    Dispatcher.UIThread.Post(() => MessageBox.Show(this, "", LanguageUtils.Translated(exc, "Something went wrong."), MessageBoxButtons.Ok));
                 });
                 Dispatcher.UIThread.Post(() =>
                 {
-                    CertSelectionBox.Items = ViewModel.AvailableCerts;
+                    CertSelectionBox.ItemsSource = ViewModel.AvailableCerts;
                 }, DispatcherPriority.Normal);
             });
             
@@ -155,7 +155,7 @@ namespace LorriNex.XMLSigner.Views
 
             Dispatcher.UIThread.Post(() =>
             {
-                FileListBox.Items = ViewModel.Files;
+                FileListBox.ItemsSource = ViewModel.Files;
             }, DispatcherPriority.Normal);
         }
 

@@ -51,12 +51,12 @@ namespace LorriNex.XMLSigner.Views
                 var btnborder = 
                     new Border
                     {
-                        Classes = Classes.Parse("ButtonBorder")
+                        Classes = { "ButtonBorder" }
                     };
                 var btndef = 
                     new Border
                     {
-                        Classes = Classes.Parse("ButtonBorderAccept")
+                        Classes = { "ButtonBorderAccept" }
                     };
 
                 var btnBtn = 
@@ -68,7 +68,7 @@ namespace LorriNex.XMLSigner.Views
                     new Button
                     {
                         Content = caption,
-                        Classes = Classes.Parse("Accept")
+                        Classes = { "Accept" }
                     };
                 // Ok and Yes get the accent style; every other result gets the plain bordered
                 // button. The unused button and border are discarded.

@@ -1,0 +1,10 @@
+namespace LorriNex.XMLSigner.Models
+{
+    public enum MessageBoxResult
+    {
+        Ok,
+        Cancel,
+        Yes,
+        No
+    }
+}
