@@ -184,7 +184,7 @@ namespace LorriNex.XMLSigner.Views
         public async void Sign()
         {
             var result = await ViewModel.GenerateSignatures();
-            await MessageBox.Show(this, result ? LanguageUtils.Translated("Msg_SigningComplete", "Singing Completed") : LanguageUtils.Translated("Msg_SomethingWrong", "Something went wrong"),
+            await MessageBox.Show(this, result ? LanguageUtils.Translated("Msg_SigningComplete", "Signing Completed") : LanguageUtils.Translated("Msg_SomethingWrong", "Something went wrong"),
                 result ? LanguageUtils.Translated("Msg_GenericSuccess", "Success") : LanguageUtils.Translated("Msg_GenericError", "Error"), MessageBoxButtons.Ok);
         }
 
