@@ -51,7 +51,7 @@ namespace LorriNex.P7Signer
                 {
                     // Any failure here, including an unknown language name passed to CultureInfo,
                     // is swallowed, so startup continues with the thread's existing culture.
-                    AppListUtils.RegisterInstall(Assembly.GetEntryAssembly(), "P7;Signer");
+                    AppListUtils.RegisterInstall(Assembly.GetEntryAssembly(), "P7;Signer", true);
                     LorriNexConfig config = Bootstrapper.Resolve<LorriNexConfig>();
                     Thread.CurrentThread.CurrentCulture = new CultureInfo(config.SettingsInformation.Language);
                     Thread.CurrentThread.CurrentUICulture = new CultureInfo(config.SettingsInformation.Language);

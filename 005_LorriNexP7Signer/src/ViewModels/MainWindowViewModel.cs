@@ -32,6 +32,7 @@ using X509Extensions = LorriNex.LocalCertificate.CertStuff.X509Extensions;
 using HashAlgorithm = LorriNex.LocalCertificate.CertStuff.HashAlgorithm;
 using ContentInfo = System.Security.Cryptography.Pkcs.ContentInfo;
 using Attribute = Org.BouncyCastle.Asn1.Cms.Attribute;
+using AttributeTable = Org.BouncyCastle.Asn1.Cms.AttributeTable;
 using Sentry;
 
 
@@ -367,8 +368,13 @@ namespace LorriNex.P7Signer.ViewModels
                 catch (NullReferenceException) { }
                 
                 
-                if (!signer.Verify(certificate))
-                    outcome.Pass = false;
+                try
+                {
+                    if (!signer.Verify(certificate))
+                        outcome.Pass = false;
+                }
+                // Content that no longer matches its signed digest throws rather than returning false.
+                catch (CmsException) { outcome.Pass = false; }
 
                 outcome.VerificationResults.Add(dataContainer);
                 outcome.ShowVerification = true;

@@ -61,7 +61,7 @@ namespace LorriNex.P7Signer.Views
                     ViewModel.HashAlgorithm =
                         Enum.Parse<HashAlgorithm>(hashSelectionBox.SelectedItem as string ?? "SHA256");
                 };
-            hashSelectionBox.Items = Enum.GetNames(typeof(HashAlgorithm));
+            hashSelectionBox.ItemsSource = Enum.GetNames(typeof(HashAlgorithm));
             hashSelectionBox.SelectedItem = "SHA256";
 
             FileListBox = SigningControl.FindControl<ListBox>("FileList");
@@ -115,13 +115,13 @@ namespace LorriNex.P7Signer.Views
             {
                 ViewModel.GetCerts(s =>
                 {
-                    MessageBox.Show(this,
+                    Dispatcher.UIThread.Post(() => MessageBox.Show(this,
                         "",
-                        LanguageUtils.Translated(s, "Something went wrong."), Models.MessageBoxButtons.Ok);
+                        LanguageUtils.Translated(s, "Something went wrong."), Models.MessageBoxButtons.Ok));
 
                 });
 
-                Dispatcher.UIThread.Post(() => { CertSelectionBox.Items = ViewModel.AvailableCerts; });
+                Dispatcher.UIThread.Post(() => { CertSelectionBox.ItemsSource = ViewModel.AvailableCerts; });
             });
         }
 
@@ -140,7 +140,7 @@ namespace LorriNex.P7Signer.Views
                 }
             }
 
-            Dispatcher.UIThread.Post(() => { FileListBox.Items = ViewModel.Files; });
+            Dispatcher.UIThread.Post(() => { FileListBox.ItemsSource = ViewModel.Files; });
         }
 
         public async void SelectOutputFolder()

@@ -48,13 +48,13 @@ namespace LorriNex.P7Signer.Views {
                 // The class names here must match the selectors in the XAML styles.
                 var accept = r == MessageBoxResult.Ok || r == MessageBoxResult.Yes;
                 var border = new Border {
-                    Classes = Classes.Parse(accept ? "ButtonBorderAccept" : "ButtonBorder")
+                    Classes = { accept ? "ButtonBorderAccept" : "ButtonBorder" }
                 };
                 var b = new Button(){
                     Content = caption
                 };
                 if(accept)
-                    b.Classes = Classes.Parse("Accept");
+                    b.Classes.Add("Accept");
                 b.Click += (_,__) => {
                     // The choice is stored before Close so the Closed handler reports it.
                     res = r;

@@ -12,7 +12,7 @@ namespace LorriNex.P7Signer.Views.Components
         }
 
         /// <summary>
-        /// Loads the paired XAML, which creates its own MainWindowViewModel DataContext.
+        /// Loads the paired XAML; its DataContext is the window's MainWindowViewModel.
         /// </summary>
         private void InitializeComponent()
         {

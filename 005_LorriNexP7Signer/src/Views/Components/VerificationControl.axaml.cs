@@ -10,10 +10,9 @@ using Org.BouncyCastle.Cms;
 using LorriNex.Core.Functions;
 using LorriNex.Core.Models;
 using LorriNex.P7Signer.Models;
-using LorriNex.P7Signer.Views.Windows;
 using LorriNex.Translations;
 using Button = Avalonia.Controls.Button;
-using MessageBox = LorriNex.P7Signer.Models.MessageBox;
+using MessageBox = LorriNex.P7Signer.Views.MessageBox;
 
 namespace LorriNex.P7Signer.Views.Components
 {
