@@ -92,6 +92,8 @@ namespace LorriNex.P7Signer.ViewModels
                 OnPropertyChanged(nameof(HistoryList));
                 ThreadPool.QueueUserWorkItem(UpdateHistory);
             };
+            // The file is read after the bindings first looked, so they look again.
+            OnPropertyChanged(nameof(HistoryList));
         }
 
         private async void UpdateHistory(object state)

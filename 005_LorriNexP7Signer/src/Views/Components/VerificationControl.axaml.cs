@@ -79,17 +79,28 @@ namespace LorriNex.P7Signer.Views.Components
                     return;
                 }
 
-                var fileStream = File.Create(fileLocation);
-                new CmsSignedData(await File.ReadAllBytesAsync(result.FileName)).SignedContent.Write(fileStream);
-                fileStream.Close();
-                await fileStream.DisposeAsync();
-                // UseShellExecute hands the extracted file to the OS default application. The file
-                // is closed beforehand so that application can open it.
-                await Task.Run(() => Process.Start(new ProcessStartInfo
+                try
                 {
-                    FileName = fileLocation,
-                    UseShellExecute = true
-                }));
+                    var fileStream = File.Create(fileLocation);
+                    new CmsSignedData(await File.ReadAllBytesAsync(result.FileName)).SignedContent.Write(fileStream);
+                    fileStream.Close();
+                    await fileStream.DisposeAsync();
+                    // UseShellExecute hands the extracted file to the OS default application. The file
+                    // is closed beforehand so that application can open it.
+                    await Task.Run(() => Process.Start(new ProcessStartInfo
+                    {
+                        FileName = fileLocation,
+                        UseShellExecute = true
+                    }));
+                }
+                // As in SaveFile: no signed content, or no application to open it with.
+                catch (Exception e)
+                {
+                    Sentry.SentrySdk.CaptureException(e);
+                    await MessageBox.Show(VisualRoot as Window, LanguageUtils.Translated("Msg_SomethingWrong",
+                            "Something Went Wrong"),
+                        LanguageUtils.Translated("Msg_GenericError", "Error"), MessageBoxButtons.Ok);
+                }
             }
         }
 
