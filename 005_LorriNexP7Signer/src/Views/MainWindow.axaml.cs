@@ -164,7 +164,7 @@ namespace LorriNex.P7Signer.Views
 
             await MessageBox.Show(this,
                 result
-                    ? LanguageUtils.Translated("Msg_SigningComplete", "Singing Completed")
+                    ? LanguageUtils.Translated("Msg_SigningComplete", "Signing Completed")
                     : LanguageUtils.Translated("Msg_SomethingWrong", "Something went wrong"),
                 result
                     ? LanguageUtils.Translated("Msg_GenericSuccess", "Success")
