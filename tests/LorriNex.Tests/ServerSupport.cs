@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 
 namespace LorriNex.Tests
 {
@@ -13,7 +14,7 @@ namespace LorriNex.Tests
         public static string StartServer()
         {
             var app = LorriNexServer.Program.Build(new[] { "--urls", "http://127.0.0.1:0", Path.Combine(AppContext.BaseDirectory, "sample-data.json") });
-            app.StartAsync().Wait();
+            Task.Run(() => app.StartAsync()).Wait();
             var url = $"http://127.0.0.1:{new Uri(app.Urls.First()).Port}/";
             TestSupport.UpdateConfig(config => config.SettingsInformation.ServerUrl = url);
             return url;

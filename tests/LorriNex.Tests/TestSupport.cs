@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using LorriNex.Core.Functions;
 using LorriNex.Core.Models.Configs;
 using Splat;
@@ -33,7 +34,7 @@ namespace LorriNex.Tests
         {
             var config = Bootstrapper.Resolve<LorriNexConfig>();
             change(config);
-            ConfigManager.UpdateConfig(config).Wait();
+            Task.Run(() => ConfigManager.UpdateConfig(config)).Wait();
             return config;
         }
     }
