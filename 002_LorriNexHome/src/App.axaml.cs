@@ -47,7 +47,7 @@ namespace LorriNex.Home
                 {
                     resolver.Register(() =>
                     {
-                        return ConfigManager.GetConfigData(new LorriNexConfig());
+                        return ConfigManager.GetConfigData<LorriNexConfig>(new LorriNexConfig());
                     });
 
                     // The same context is resolved below for migration and is shared with

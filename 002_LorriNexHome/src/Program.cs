@@ -1,7 +1,6 @@
 using System;
 using Avalonia;
 using Avalonia.Logging;
-using Avalonia.Logging.Serilog;
 using Avalonia.ReactiveUI;
 using Avalonia.Dialogs;
 using Sentry;
@@ -31,16 +30,17 @@ namespace LorriNex.Home
                 .UseManagedSystemDialogs()
                 .With(new AvaloniaNativePlatformOptions
                 {
-                    UseGpu = !OperatingSystem.IsMacOS()
+                    RenderingMode = OperatingSystem.IsMacOS()
+                        ? new[] { AvaloniaNativeRenderingMode.Software }
+                        : new[] { AvaloniaNativeRenderingMode.OpenGl, AvaloniaNativeRenderingMode.Software }
                 })
                 .With(new Win32PlatformOptions
                 {
-                    AllowEglInitialization = true
+                    RenderingMode = new[] { Win32RenderingMode.AngleEgl, Win32RenderingMode.Software }
                 })
                 .With(new X11PlatformOptions
                 {
-                    UseGpu = true,
-                    UseEGL = true
+                    RenderingMode = new[] { X11RenderingMode.Egl, X11RenderingMode.Software }
                 })
                 .With(new MacOSPlatformOptions
                 {

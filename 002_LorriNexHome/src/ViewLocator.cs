@@ -9,7 +9,7 @@ namespace LorriNex.Home
     {
         public bool SupportsRecycling => false;
 
-        public IControl Build(object data)
+        public Control? Build(object? data)
         {
             var fullName = data.GetType().FullName;
             if (fullName == null)

@@ -84,7 +84,7 @@ namespace LorriNex.Home.Functions
                     case CommonEnums.PlatformType.Linux:
                         ShellHelper.Dotnet($"\"{info.Location}\"");
                         break;
-                    case CommonEnums.PlatformType.MacOs:
+                    case CommonEnums.PlatformType.Mac:
                         ShellHelper.BashNoOutput(launchCommand);
                         break;
                 }

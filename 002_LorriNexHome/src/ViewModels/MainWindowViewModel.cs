@@ -184,6 +184,28 @@ namespace LorriNex.Home.ViewModels
 			LanguageUtils.Translated("Msg_LastRefreshed", "Last Refreshed [[A]]")
 				.Replace("[[A]]", LastRefreshedDateTime.ToString("HH:mm"))!;
 
+		/// <summary>
+		/// Whether the remembered login still holds; when its token has run out it signs in again
+		/// with the stored credentials (LicenseUtils.Login). Runs off the UI thread.
+		/// </summary>
+		public Task<(bool Success, string Result)> Authenticate() => Task.Run(async () =>
+		{
+			var config = Bootstrapper.Resolve<LorriNexConfig>();
+			if (config?.UserInfo is null || !config.UserInfo.KeepLoggedIn || !config.UserInfo.Email.IsEmail())
+				return (false, "failed");
+			if (!config.UserInfo.Token.IsNullOrEmpty() && config.UserInfo.TokenExpiry > DateTime.Now)
+				return (true, "success");
+			try
+			{
+				var result = (await LicenseUtils.Login(config)).ResultField;
+				return (result.ToLower() == "success", result);
+			}
+			catch (Exception e)
+			{
+				return (false, e.Message);
+			}
+		});
+
 		public async Task InitUserInfo(IMainMenuCallback callback)
 		{
 			// Not awaited. The lists load in the background 2 s later, after this method has
@@ -274,7 +296,7 @@ namespace LorriNex.Home.ViewModels
 		
 		/// <summary>
 		/// Email and user details are kept; only the password and token are cleared and expiry is
-		/// set to now. The save is not awaited, so the window may close first.
+		/// set to now. The save finishes before the window closes.
 		/// </summary>
 		public void LogOut(IMainMenuCallback callback)
 		{
@@ -283,7 +305,7 @@ namespace LorriNex.Home.ViewModels
 			config.UserInfo.Token = "";
 			config.UserInfo.TokenExpiry = DateTime.Now;
 			config.UserInfo.KeepLoggedIn = false;
-			ConfigManager.UpdateConfig(config);
+			Task.Run(() => ConfigManager.UpdateConfig(config)).Wait();
 			callback.Close();
 		}
 
@@ -350,6 +372,7 @@ namespace LorriNex.Home.ViewModels
 					notificationEntity = new CachedNotificationEntity
 					{
 						Content = apiNotification.Notification,
+						TypeField = apiNotification.TypeField,
 						DocId = Convert.ToInt64(apiNotification.DocIDField),
 						NotificationId = apiNotification.NotificationID
 					};
@@ -359,6 +382,7 @@ namespace LorriNex.Home.ViewModels
 				else
 				{
 					notificationEntity.Content = apiNotification.Notification;
+					notificationEntity.TypeField = apiNotification.TypeField;
 					notificationEntity.DocId = Convert.ToInt64(apiNotification.DocIDField);
 
 					dbContext.Notifications.Update(notificationEntity);

@@ -86,7 +86,6 @@ namespace LorriNex.Home.Views
         /// </summary>
         public MainWindow(bool launchLogin)
         {
-            InitializeComponent();
             Activated += (e, f) => OnWindowFocusGained();
             Deactivated += (e, f) => OnWindowFocusLost();
 
@@ -109,6 +108,8 @@ namespace LorriNex.Home.Views
                 this.FindControl<Button>("RestoreButton").IsVisible = false;
                 this.FindControl<Button>("MaximizeButton").IsVisible = true;
             });
+            // Loaded after the commands exist, so the window buttons bind to them.
+            InitializeComponent();
             // The view model must exist before SetupWindowControls, which adds the tab view models
             // to its ListViewModels.
             _viewModel = Bootstrapper.Resolve<MainWindowViewModel>();
@@ -160,11 +161,11 @@ namespace LorriNex.Home.Views
             // Hovering the profile image lifts SignOut above it. It drops back only when the
             // pointer leaves SignOut itself, so the button stays clickable while the pointer moves
             // onto it.
-            ProfileImage.PointerEnter += (sender, args) =>
+            ProfileImage.PointerEntered += (sender, args) =>
             {
                 SignOut.ZIndex = 10;
             };
-            SignOut.PointerLeave += (sender, args) =>
+            SignOut.PointerExited += (sender, args) =>
             {
                 SignOut.ZIndex = -10;
             };
@@ -225,27 +226,25 @@ namespace LorriNex.Home.Views
             var resp = await _viewModel.Authenticate();
             if (!resp.Success)
             {
-                //open login window if not signed in
+                //open login window if not signed in, as a dialog over this window: closing it
+                //without signing in ends the app, a sign-in goes on below as signed in
                 var loginWindow = new LoginWindow();
-                loginWindow.Show();
-                Close();
+                if ((await loginWindow.ShowDialog<LoginResponse>(this))?.ResultField?.ToLower() != "success")
+                    Close();
             }
-            else
+            _viewModel.InitUserInfo(this);
+            InitButtons(true);
+            Task.Run(async () =>
             {
-                _viewModel.InitUserInfo(this);
-                InitButtons(true);
-                Task.Run(async () =>
+                var imageLocation = await _viewModel.GetUserProfileImage();
+                Dispatcher.UIThread.Post(() =>
                 {
-                    var imageLocation = await _viewModel.GetUserProfileImage();
-                    Dispatcher.UIThread.Post(() =>
+                    if (ProfileImage != null && imageLocation != null)
                     {
-                        if (ProfileImage != null && imageLocation != null)
-                        {
-                            ProfileImage.Source = new Bitmap(imageLocation);
-                        }
-                    }, DispatcherPriority.Background);
-                });
-            }
+                        ProfileImage.Source = new Bitmap(imageLocation);
+                    }
+                }, DispatcherPriority.Background);
+            });
         }
 
         /// <summary>
@@ -410,7 +409,7 @@ namespace LorriNex.Home.Views
                 // Results are matched case-insensitively as "success", "network" or anything else.
                 // Every branch refreshes the lists, failures included. Unknown results append the
                 // raw result text to the message.
-                switch (response.ResultField.ToLower())
+                switch (response.ResultField.ToLower().Split(' ')[0]) // the result ends in " DocId n"
                 {
                     case "success":
                         MessageBox.Show(this, Translations.LanguageUtils.Translated("Msg_SigningComplete", "Signing Completed"),

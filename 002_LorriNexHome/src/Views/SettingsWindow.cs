@@ -1,7 +1,9 @@
 using System;
+using System.Linq;
 using Avalonia.Controls;
 using Avalonia.Input;
 using Avalonia.Markup.Xaml;
+using Avalonia.Platform.Storage;
 using LorriNex.Core;
 using LorriNex.Core.Functions;
 using LorriNex.Core.Models;
@@ -45,14 +47,14 @@ namespace LorriNex.Home.Views
         public async void SelectDownloadsFolder()
         {
             const bool IsFolder = false;
-            var dialog = new OpenFileDialog()
+            var dialog = new FolderPickerOpenOptions()
             {
                 AllowMultiple = IsFolder
             };
 
             // A null result (dialog cancelled) or an empty selection leaves the downloads folder
             // unchanged.
-            var results = await dialog.ShowAsync(this);
+            var results = (await StorageProvider.OpenFolderPickerAsync(dialog)).Select(folder => folder.TryGetLocalPath()).ToArray();
             
             if (results == null || results != null && results.Length == 0)
             {

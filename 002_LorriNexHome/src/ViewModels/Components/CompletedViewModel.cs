@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using LorriNex.Core.Functions;
 using LorriNex.Home.Core.Data.Entities;
-using LorriNex.Home.Core.Functions.DbAccess;
 using LorriNex.Home.Functions.Documents;
 using LorriNex.Translations;
 
@@ -109,7 +108,7 @@ namespace LorriNex.Home.ViewModels.Components
             Loaded = false;
             UserCompletedDocs = await DocumentFunctions.GetCompletedUserDocs();
             if (UserCompletedDocs?.Count <= 0)
-                UserCompletedDocs = await DocumentFunctions.GetCompletedUserDocs(forceRefresh: true);
+                UserCompletedDocs = await DocumentFunctions.GetCompletedUserDocs(online: true);
             Loaded = true;
         }
 
@@ -118,7 +117,7 @@ namespace LorriNex.Home.ViewModels.Components
             Loaded = false;
             UserCompletedDocs?.Clear();
             UserCompletedDocs = new List<CompletedDocumentEntity>();
-            UserCompletedDocs = await DocumentFunctions.GetCompletedUserDocs(forceRefresh: true);
+            UserCompletedDocs = await DocumentFunctions.GetCompletedUserDocs(online: true);
             Loaded = true;
         }
     }

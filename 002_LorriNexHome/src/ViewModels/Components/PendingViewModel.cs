@@ -7,14 +7,9 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using LorriNex.Core.Functions;
 using LorriNex.Home.Core.Data.Entities;
-using LorriNex.Home.Core.Functions.DbAccess;
-using LorriNex.Home.Enums;
-using LorriNex.Home.Enums.Document;
 using LorriNex.Home.Functions;
 using LorriNex.Home.Functions.Documents;
 using LorriNex.Home.Models;
-using LorriNex.Home.Models.Document;
-using LorriNex.Home.ViewModels.Components.Settings;
 using LorriNex.Home.Views.Components;
 using LorriNex.Translations;
 
@@ -131,7 +126,7 @@ namespace LorriNex.Home.ViewModels.Components
             Loaded = false;
             UserPendingDocs = await DocumentFunctions.GetPendingUserDocs();
             if (UserPendingDocs?.Count <= 0)
-                UserPendingDocs = await DocumentFunctions.GetPendingUserDocs(forceRefresh: true);
+                UserPendingDocs = await DocumentFunctions.GetPendingUserDocs(online: true);
             Loaded = true;
         }
 
@@ -140,7 +135,7 @@ namespace LorriNex.Home.ViewModels.Components
             Loaded = false;
             UserPendingDocs?.Clear();
             UserPendingDocs = new List<PendingDocumentEntity>();
-            UserPendingDocs = await DocumentFunctions.GetPendingUserDocs(forceRefresh: true);
+            UserPendingDocs = await DocumentFunctions.GetPendingUserDocs(online: true);
             Loaded = true;
         }
     }

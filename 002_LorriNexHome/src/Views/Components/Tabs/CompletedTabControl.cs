@@ -60,6 +60,9 @@ namespace LorriNex.Home.Views.Components.Tabs
             RefreshButtonImage = this.FindControl<Image>("CompletedRefreshButtonImage");
             CompletedDocumentDataGrid = this.FindControl<DataGrid>("CompletedDocumentDataGrid");
             SearchBox = this.FindControl<TextBox>("SearchBoxCompleted");
+            // Selecting a row opens its preview in the row details; clearing the selection does nothing.
+            CompletedDocumentDataGrid.SelectionChanged += (sender, args) =>
+                ExpandPreview((CompletedDocumentDataGrid.SelectedItem as CompletedDocumentEntity)?.DocIDField ?? -1);
 
             // The search runs on every key release, with null text searched as empty. Enter also
             // moves focus to the grid.
@@ -382,7 +385,7 @@ namespace LorriNex.Home.Views.Components.Tabs
         }
 
 
-        private void ViewItem(int docId)
+        public void ViewItem(int docId)
         {
             if (!DocumentFunctions.ViewDocument(docId))
             {

@@ -13,14 +13,12 @@ using Avalonia.Media.Imaging;
 using Avalonia.Threading;
 using Avalonia.VisualTree;
 using LorriNex.Core.APIModels;
-using LorriNex.Core.Data;
 using LorriNex.Core.Functions;
 using LorriNex.Core.Models.Configs;
 using LorriNex.Home.Core.Data.Entities;
 using LorriNex.Home.Functions.Documents;
 using LorriNex.Home.Models;
 using LorriNex.Home.ViewModels;
-using LorriNex.Home.Views.Windows;
 using LorriNex.Translations;
 using StringExtensions = LorriNex.Core.Functions.StringExtensions;
 
@@ -68,6 +66,9 @@ namespace LorriNex.Home.Views.Components.Tabs {
 			RefreshButtonImage = this.FindControl<Image>("PendingRefreshButtonImage");
 
 			SearchBox = this.FindControl<TextBox>("SearchBox");
+			// Selecting a row opens its preview in the row details; clearing the selection does nothing.
+			PendingDocumentDataGrid.SelectionChanged += (sender, args) =>
+				ExpandPreview((PendingDocumentDataGrid.SelectedItem as PendingDocumentEntity)?.DocIDField ?? -1);
 
 			// The search runs again on every key release. Enter also moves focus to the grid.
 			SearchBox.KeyUp += (sender, args) =>

@@ -1,0 +1,10 @@
+namespace LorriNex.Home.Models
+{
+    public enum MessageBoxResult
+    {
+        Ok,
+        Cancel,
+        Yes,
+        No
+    }
+}
