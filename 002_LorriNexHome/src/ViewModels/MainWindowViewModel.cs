@@ -333,7 +333,8 @@ namespace LorriNex.Home.ViewModels
 
 			var expectedFile = CommonVars.DataDir + "gravatar/" + checksum + ".jpg";
 
-			if (File.Exists(expectedFile))
+			// A download that failed leaves an empty file behind, which is no avatar.
+			if (File.Exists(expectedFile) && new FileInfo(expectedFile).Length > 0)
 			{
 				return expectedFile;
 			}

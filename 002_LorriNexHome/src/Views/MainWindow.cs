@@ -124,7 +124,8 @@ namespace LorriNex.Home.Views
             
             if (launchLogin)
             {
-                Login();
+                // Once shown, since the login window may open over this one.
+                Opened += (o, e) => Login();
             }
             else
             {
