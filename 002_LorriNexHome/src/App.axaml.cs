@@ -40,9 +40,9 @@ namespace LorriNex.Home
         {
             if (ApplicationLifetime is IClassicDesktopStyleApplicationLifetime desktop)
             {
-                // Only the config is registered with Register, so every Resolve calls
-                // ConfigManager again and gets a new instance. The lazy singletons are built on
-                // first Resolve and then shared.
+                // The config and the database context are registered with Register, so every
+                // Resolve builds a new instance. The lazy singletons are built on first Resolve
+                // and then shared.
                 Bootstrapper.Init(resolver =>
                 {
                     resolver.Register(() =>
@@ -50,9 +50,9 @@ namespace LorriNex.Home
                         return ConfigManager.GetConfigData<LorriNexConfig>(new LorriNexConfig());
                     });
 
-                    // The same context is resolved below for migration and is shared with
-                    // everything that resolves it later.
-                    resolver.RegisterLazySingleton(() =>
+                    // Each Resolve gets its own context: the lists, searches, notifications and
+                    // timers use it from several threads at once, which one context can't take.
+                    resolver.Register(() =>
                     {
                         return new HomeDbContext();
                     });

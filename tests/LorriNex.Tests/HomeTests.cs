@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using LorriNex.Core.APIModels;
+using LorriNex.Core.Functions;
+using LorriNex.Home.Core.Data;
+using LorriNex.Home.Core.Data.Entities;
+using LorriNex.Home.Functions.Documents;
+using LorriNex.Home.Functions.Notifications;
+using LorriNex.Home.Interfaces;
+using LorriNex.Home.Models;
+using LorriNex.Home.ViewModels;
+using LorriNex.Home.ViewModels.Components;
+using Microsoft.EntityFrameworkCore;
+using Splat;
+using Xunit;
+
+namespace LorriNex.Tests
+{
+    public class HomeTests
+    {
+        public HomeTests()
+        {
+            // What Home's App registers at start.
+            Bootstrapper.Init(resolver =>
+            {
+                resolver.Register(() => new HomeDbContext());
+                resolver.RegisterLazySingleton(() => new MainWindowViewModel());
+                resolver.RegisterLazySingleton(() => new CompletedViewModel());
+                resolver.RegisterLazySingleton(() => new PendingViewModel());
+                resolver.RegisterLazySingleton(() => new NotificationClient());
+            });
+            using var context = new HomeDbContext();
+            context.Database.Migrate();
+        }
+
+        private static Task SignIn(string email = "anna@lorrinex.test", string password = "Anna-Pass-1") => Task.Run(() =>
+            LicenseUtils.Login(TestSupport.UpdateConfig(config =>
+            {
+                config.UserInfo.Email = email;
+                config.UserInfo.Password = password.EncryptSfText();
+                config.UserInfo.KeepLoggedIn = true;
+            })));
+
+        private static async Task WaitFor(Func<bool> done)
+        {
+            for (var i = 0; i < 150 && !done(); i++)
+                await Task.Delay(100);
+            Assert.True(done());
+        }
+
+        private class MenuCallback : IMainMenuCallback
+        {
+            public List<ActivityField> Audit;
+            public void LoadComplete() { }
+            public void Close() { }
+            public void AuditLoaded(int docId, List<ActivityField> auditData) => Audit = auditData;
+            public Task<MessageBoxResult> ShowGenericDialog(string text, string title, MessageBoxButtons buttons) =>
+                Task.FromResult(MessageBoxResult.Yes);
+        }
+
+        [Fact]
+        public async Task AuthenticateHoldsWithASavedLoginSignsInAgainWhenItRanOutAndFailsWithNone()
+        {
+            ServerSupport.StartServer();
+            await SignIn();
+            Assert.True((await new MainWindowViewModel().Authenticate()).Success);
+            TestSupport.UpdateConfig(config => config.UserInfo.TokenExpiry = DateTime.Now.AddMinutes(-1));
+            Assert.True((await new MainWindowViewModel().Authenticate()).Success);
+            TestSupport.UpdateConfig(config => config.UserInfo.KeepLoggedIn = false);
+            Assert.False((await new MainWindowViewModel().Authenticate()).Success);
+        }
+
+        [Fact]
+        public async Task ThePendingListFillsFromTheServerAndASearchNarrowsIt()
+        {
+            ServerSupport.StartServer();
+            await SignIn();
+            var pending = Bootstrapper.Resolve<PendingViewModel>();
+            await pending.TriggerUpdate();
+            Assert.Equal(new[] {4, 3, 2, 1}, pending.UserPendingDocs.Select(doc => doc.DocIDField));
+            pending.SearchUserDocuments("invoice");
+            await WaitFor(() => pending.UserPendingDocs.Count == 1);
+            Assert.Equal(3, pending.UserPendingDocs.Single().DocIDField);
+        }
+
+        [Fact]
+        public async Task SigningReportsSuccessAndTheRefreshMovesItToCompletedAndARejectedDocumentLeavesPending()
+        {
+            ServerSupport.StartServer();
+            await SignIn();
+            WorkflowSignResponse signed = null;
+            RejectDocumentResponse rejected = null;
+            var callback = new DocumentActionsLambda(response => signed = response, null, response => rejected = response);
+            await DocumentFunctions.SignDocumentWorkflow(1, callback);
+            await DocumentFunctions.RejectDocument(3, callback);
+            Assert.Equal("success DocId 1", signed.ResultField);
+            Assert.Equal("success", rejected.ResultField);
+
+            Assert.Equal(new[] {4, 2}, (await DocumentFunctions.GetPendingUserDocs(true)).Select(doc => doc.DocIDField));
+            Assert.Contains(await DocumentFunctions.GetCompletedUserDocs(true), doc => doc.DocIDField == 1);
+        }
+
+        [Fact]
+        public async Task DownloadWritesTheDocumentToTheDownloadFolderAndTheAuditReachesAuditLoaded()
+        {
+            ServerSupport.StartServer();
+            await SignIn();
+            var folder = Directory.CreateTempSubdirectory().FullName;
+            TestSupport.UpdateConfig(config => config.DownloadDirectory = folder);
+            Bootstrapper.Resolve<MainWindowViewModel>().DownloadDoc(5);
+            await WaitFor(() => Directory.GetFiles(folder).Length == 1);
+            Assert.StartsWith("Agreement between", File.ReadAllText(Directory.GetFiles(folder).Single()));
+
+            var callback = new MenuCallback();
+            Bootstrapper.Resolve<MainWindowViewModel>().DownloadAudit(5, callback);
+            await WaitFor(() => callback.Audit != null);
+            Assert.NotEmpty(callback.Audit);
+        }
+
+        [Fact]
+        public async Task RefreshNotificationsCachesTheServersNotificationsAndDropsTheRest()
+        {
+            ServerSupport.StartServer();
+            await SignIn("ben@lorrinex.test", "Ben-Pass-2");
+            await DocumentFunctions.SignDocumentWorkflow(6, null);
+            await SignIn();
+            using (var context = new HomeDbContext())
+            {
+                context.Notifications.Add(new CachedNotificationEntity {NotificationId = "gone", Content = "old", TypeField = "old"});
+                context.SaveChanges();
+            }
+
+            await Bootstrapper.Resolve<MainWindowViewModel>().RefreshNotifications();
+            var cached = new HomeDbContext().Notifications.Single();
+            Assert.Equal(6, cached.DocId);
+            Assert.NotEmpty(cached.TypeField);
+        }
+    }
+}
