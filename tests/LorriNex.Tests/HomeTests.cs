@@ -3,8 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
 using LorriNex.Core.APIModels;
 using LorriNex.Core.Functions;
+using LorriNex.Core.Models;
+using LorriNex.Core.Models.Configs;
 using LorriNex.Home.Core.Data;
 using LorriNex.Home.Core.Data.Entities;
 using LorriNex.Home.Functions.Documents;
@@ -13,6 +17,8 @@ using LorriNex.Home.Interfaces;
 using LorriNex.Home.Models;
 using LorriNex.Home.ViewModels;
 using LorriNex.Home.ViewModels.Components;
+using LorriNex.Home.Views;
+using LorriNex.Home.Views.Components;
 using Microsoft.EntityFrameworkCore;
 using Splat;
 using Xunit;
@@ -71,6 +77,67 @@ namespace LorriNex.Tests
             Assert.True((await new MainWindowViewModel().Authenticate()).Success);
             TestSupport.UpdateConfig(config => config.UserInfo.KeepLoggedIn = false);
             Assert.False((await new MainWindowViewModel().Authenticate()).Success);
+        }
+
+        /// <summary>
+        /// The one message box a window has open: its text, after which it is closed.
+        /// </summary>
+        private static string CloseMessageBox(Window window)
+        {
+            var box = Assert.Single(window.OwnedWindows);
+            box.Close();
+            return box.FindControl<TextBlock>("Text").Text;
+        }
+
+        [AvaloniaFact]
+        public void TheLoginWindowRejectsAnEmptyOrMalformedFieldWithoutAskingTheServer()
+        {
+            // An unreachable server: had the window asked it, a network error would show instead.
+            TestSupport.UpdateConfig(config => config.SettingsInformation.ServerUrl = "http://127.0.0.1:1/");
+            var window = new LoginWindow();
+            window.Show();
+            foreach (var (email, password) in new[] {("", "Anna-Pass-1"), ("anna", "Anna-Pass-1"), ("anna@lorrinex.test", "")})
+            {
+                window.FindControl<TextBox>("Email").Text = email;
+                window.FindControl<TextBox>("Password").Text = password;
+                window.Login(null, null);
+                Assert.Equal("Invalid Username or Password.", CloseMessageBox(window));
+            }
+        }
+
+        [AvaloniaFact]
+        public async Task SavingSettingsRefusesAnUnreachableServerAndNormalisesAReachableOne()
+        {
+            var url = ServerSupport.StartServer();
+            var window = new SettingsWindow();
+            window.Show();
+            var settings = (SettingsViewModel) window.DataContext;
+            settings.ServerUrlVal = "http://127.0.0.1:1";
+            var refused = settings.SaveSettings(window);
+            Assert.Contains("http://127.0.0.1:1/", CloseMessageBox(window));
+            Assert.False(await refused);
+            Assert.Equal(url, Bootstrapper.Resolve<LorriNexConfig>().SettingsInformation.ServerUrl);
+
+            settings.ServerUrlVal = url.TrimEnd('/');
+            Assert.True(await settings.SaveSettings(window));
+            Assert.Equal(url, Bootstrapper.Resolve<LorriNexConfig>().SettingsInformation.ServerUrl);
+        }
+
+        [AvaloniaFact]
+        public async Task TheLauncherShowsOneTilePerAppTheServerLists()
+        {
+            ServerSupport.StartServer();
+            await SignIn();
+            // A cached avatar, so the window asks no outside host for one.
+            var avatar = CommonVars.DataDir + "gravatar/" + "anna@lorrinex.test".AsGravatarHash() + ".jpg";
+            Directory.CreateDirectory(Path.GetDirectoryName(avatar));
+            File.WriteAllBytes(avatar, new byte[] {1});
+            var window = new MainWindow(false);
+            window.Show();
+            var tiles = window.FindControl<AppListControl>("AppList").FindControl<WrapPanel>("ButtonContainer").Children;
+            await WaitFor(() => tiles.Count == 2);
+            Assert.Equal(new[] {"P7", "XML"}, tiles.Cast<AppLaunchButton>().Select(tile => tile.AppDataContext.GreyName).Order());
+            ((Window) window).Close();
         }
 
         [Fact]
