@@ -9,7 +9,8 @@ namespace LorriNex.Translations
 {
     /// <summary>
     /// Looks up interface texts in the translation files shipped with this library, one
-    /// "&lt;culture&gt;.json" of key/text pairs a language. English is the code's own text.
+    /// "&lt;culture&gt;.json" of key/text pairs a language. English is the code's own text; en.json holds the keys
+    /// the code gives no English for.
     /// </summary>
     public static class LanguageUtils
     {
