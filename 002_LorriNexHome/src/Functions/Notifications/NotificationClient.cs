@@ -1,4 +1,5 @@
 using System;
+using Avalonia.Threading;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.DependencyInjection;
 using LorriNex.Core.Functions;
@@ -40,7 +41,8 @@ namespace LorriNex.Home.Functions.Notifications
                     Expiration = TimeSpan.FromSeconds(10)
                 };
 
-                Bootstrapper.Resolve<MainWindowViewModel>().NotificationManager?.Show(notification);
+                // The hub calls this on a pool thread; the toast is shown on the UI thread.
+                Dispatcher.UIThread.Post(() => Bootstrapper.Resolve<MainWindowViewModel>().NotificationManager?.Show(notification));
                 Bootstrapper.Resolve<MainWindowViewModel>().RefreshNotifications();
             }
             catch
