@@ -265,6 +265,7 @@ namespace LorriNex.Home.Views.Components.Tabs {
 		/// </summary>
 		private void SignDocumentsList(IReadOnlyCollection<PendingDocumentEntity> docsToSign)
 		{
+			if (docsToSign.Count == 0) return; // no document would answer and end the busy state
 			_viewModel.SigningBusy = true;
 			_viewModel.Loaded = false;
 			var totalDocs = docsToSign.Count;
