@@ -77,12 +77,12 @@ namespace LorriNex.XMLSigner.Views
             
             FileListBox = SigningControl.FindControl<ListBox>("FileList");
             // Selecting an entry removes that file from ViewModel.Files, so clicking a listed file
-            // drops it.
+            // drops it. The removal is posted so it runs after the selection has finished changing.
             FileListBox.SelectionChanged += (e, o) =>
             {
                 if (FileListBox.SelectedItem is string c)
                 {
-                    ViewModel.Files.Remove(c);
+                    Dispatcher.UIThread.Post(() => ViewModel.Files.Remove(c));
                 }
             };
             OutputFolderBox = SigningControl.FindControl<TextBlock>("OutputFolderBox");

@@ -67,9 +67,10 @@ namespace LorriNex.P7Signer.Views
             FileListBox = SigningControl.FindControl<ListBox>("FileList");
             FileListBox.SelectionChanged += (e, o) =>
             {
-                // Selecting a listed file removes it from ViewModel.Files.
+                // Selecting a listed file removes it from ViewModel.Files, once the selection has
+                // finished changing.
                 if (FileListBox.SelectedItem is string removeFile)
-                    ViewModel.Files.Remove(removeFile);
+                    Dispatcher.UIThread.Post(() => ViewModel.Files.Remove(removeFile));
             };
 
             OutputFolderBox = SigningControl.FindControl<TextBlock>("OutputFolderBox");
