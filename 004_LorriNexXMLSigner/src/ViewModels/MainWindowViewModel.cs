@@ -42,7 +42,7 @@ namespace LorriNex.XMLSigner.ViewModels
             _files = new ObservableCollection<string>();
             // Only the collection created here has this handler. A collection assigned through the
             // Files setter raises nothing when items are added or removed.
-            _files.CollectionChanged += (e, o) => { OnPropertyChanged(nameof(Files)); };
+            _files.CollectionChanged += (e, o) => { OnPropertyChanged(nameof(Files)); OnPropertyChanged(nameof(IsFileSelected)); };
 
             _availableCerts = new ObservableCollection<CertReturn>();
             _availableCerts.CollectionChanged += (e, o) => { OnPropertyChanged(nameof(AvailableCerts)); };

@@ -69,7 +69,7 @@ namespace LorriNex.P7Signer.ViewModels
         public MainWindowViewModel()
         {
             _files = new ObservableCollection<string>();
-            _files.CollectionChanged += (e, o) => OnPropertyChanged(nameof(Files));
+            _files.CollectionChanged += (e, o) => { OnPropertyChanged(nameof(Files)); OnPropertyChanged(nameof(IsFileSelected)); };
             _availableCerts = new ObservableCollection<CertReturn>();
             _availableCerts.CollectionChanged += (e, o) => OnPropertyChanged(nameof(AvailableCerts));
             LoadHistory();
@@ -106,7 +106,7 @@ namespace LorriNex.P7Signer.ViewModels
                     File.Move(HistoryLocation, HistoryLocation+".bak", true);
                 }
 
-                await File.WriteAllTextAsync(HistoryLocation, Newtonsoft.Json.JsonConvert.SerializeObject(HistoryList));
+                await File.WriteAllTextAsync(HistoryLocation, Newtonsoft.Json.JsonConvert.SerializeObject(_historyList));
             }
             catch
             {
