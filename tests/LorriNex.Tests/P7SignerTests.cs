@@ -9,7 +9,9 @@ using Avalonia.Controls;
 using Avalonia.Controls.ApplicationLifetimes;
 using Avalonia.Controls.Platform;
 using Avalonia.Headless.XUnit;
+using Avalonia.LogicalTree;
 using Avalonia.Platform.Storage;
+using Avalonia.Threading;
 using LorriNex.Core.Models;
 using LorriNex.P7Signer.Models;
 using LorriNex.P7Signer.ViewModels;
@@ -58,14 +60,19 @@ namespace LorriNex.Tests
         }
 
         [AvaloniaFact]
-        public async Task HistoryHoldsTheSignedFileAfterAReload()
+        public async Task HistoryKeepsTheSignedFilesNewestFirstAfterAReload()
         {
             var (viewModel, p7s) = await Sign("For the record");
-            var signed = p7s[..^4];
-            Assert.Equal(signed, viewModel.HistoryList.First().SignedFileName);
-            Assert.True(await Until(() => File.ReadAllText(CommonVars.DataDir + "p7data/history.json").Contains(signed)));
+            var first = p7s[..^4];
+            var second = Path.Combine(Path.GetDirectoryName(first), "later.txt");
+            File.WriteAllText(second, "Later");
+            viewModel.Files.Add(second);
+            Assert.True(await viewModel.GenerateSignatures());
+            Assert.Equal(new[] { second, first }, viewModel.HistoryList.Take(2).Select(entry => entry.SignedFileName));
+            Assert.True(await Until(() => File.ReadAllText(CommonVars.DataDir + "p7data/history.json").Contains(second)));
             var reloaded = new MainWindowViewModel();
-            Assert.True(await Until(() => reloaded.HistoryList.Any(entry => entry.SignedFileName == signed && entry.Success)));
+            Assert.True(await Until(() => reloaded.HistoryList.Take(2).Select(entry => entry.SignedFileName).SequenceEqual(new[] { second, first })
+                                          && reloaded.HistoryList[0].Success));
         }
 
         [AvaloniaFact]
@@ -139,6 +146,27 @@ namespace LorriNex.Tests
                 window.Close();
                 UseSaveDialog(window, null);
             }
+        }
+
+        [AvaloniaFact]
+        public void SignIsEnabledOnlyWithACertificateAFileAndAFolderAndClickingAListedFileRemovesIt()
+        {
+            var window = new MainWindow();
+            window.Show();
+            var viewModel = (MainWindowViewModel) window.DataContext;
+            var signing = window.FindControl<SigningControl>("SigningControl");
+            var sign = signing.GetLogicalDescendants().OfType<Button>().Last();
+            viewModel.CertSerial = "01";
+            viewModel.SaveDir = Directory.CreateTempSubdirectory().FullName;
+            Assert.False(sign.IsEffectivelyEnabled);
+            viewModel.Files.Add(typeof(P7SignerTests).Assembly.Location);
+            Assert.True(sign.IsEffectivelyEnabled);
+
+            signing.FindControl<ListBox>("FileList").SelectedIndex = 0;
+            Dispatcher.UIThread.RunJobs();
+            Assert.Empty(viewModel.Files);
+            Assert.False(sign.IsEffectivelyEnabled);
+            window.Close();
         }
     }
 }

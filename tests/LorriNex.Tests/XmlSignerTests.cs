@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
+using Avalonia.LogicalTree;
 using Avalonia.Threading;
 using LorriNex.LocalCertificate.CertStuff;
 using LorriNex.XMLSigner.ViewModels;
@@ -74,6 +75,26 @@ namespace LorriNex.Tests
             Assert.False(await viewModel.GenerateSignatures());
             Assert.Single(viewModel.Files);
             Assert.Empty(Directory.GetFiles(folder, "*.xades"));
+        }
+
+        [AvaloniaFact]
+        public void SignIsEnabledOnlyWithACertificateAFileAndAFolderAndClickingAListedFileRemovesIt()
+        {
+            var window = new MainWindow();
+            window.Show();
+            var (viewModel, signing, folder) = Open(window);
+            var sign = signing.GetLogicalDescendants().OfType<Button>().Last();
+            viewModel.CertSerial = "01";
+            Assert.False(sign.IsEffectivelyEnabled);
+            File.WriteAllText(Path.Combine(folder, "d.xml"), "<doc/>");
+            viewModel.Files.Add(Path.Combine(folder, "d.xml"));
+            Assert.True(sign.IsEffectivelyEnabled);
+
+            signing.FindControl<ListBox>("FileList").SelectedIndex = 0;
+            Dispatcher.UIThread.RunJobs();
+            Assert.Empty(viewModel.Files);
+            Assert.False(sign.IsEffectivelyEnabled);
+            window.Close();
         }
     }
 }
