@@ -81,9 +81,9 @@ namespace LorriNex.Core.Functions
                 // ignored
             }
 
-            var cdnApi = ApiHelper.GetCdnApi(config.SettingsInformation.ServerUrl + "CDN");
             try
             {
+                var cdnApi = ApiHelper.GetCdnApi(config.SettingsInformation.ServerUrl + "CDN");
                 config.KnownApplications ??= new List<ApplicationInformation>();
 
                 var allUpdates = (await cdnApi.RequestAllApps(sfVersion)).Where(response => response.PlatformType == SharedFunctions.GetPlatformType()).ToList();
