@@ -1,5 +1,5 @@
 // Stand-in for the LorriNex server: the API that ILorriNexApi calls, the notification hub, the app list
-// of ICdnApi, the document web page and an RFC 3161 time-stamp authority, all computed from the data
+// of ICdnApi and each app's installer file (from the folder CDN beside the data file), the document web page and an RFC 3161 time-stamp authority, all computed from the data
 // file given at start and the requests, with the state kept in memory.
 using System;
 using System.IO;
@@ -25,6 +25,7 @@ namespace LorriNexServer
         /// </summary>
         public static WebApplication Build(string[] args)
         {
+            var cdnFolder = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(args.Last(arg => arg.EndsWith(".json")))), "CDN");
             var builder = WebApplication.CreateBuilder(args);
             builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
             builder.Services.AddSignalR();
@@ -62,6 +63,8 @@ namespace LorriNexServer
             app.MapHub<NotificationHub>("/homeapi/hub/notificationhub");
             app.MapPost("/CDN/Toolset/RequestAllApps", (LorriNexApi api) =>
                 Results.Content(JsonConvert.SerializeObject(api.Apps), "application/json"));
+            app.MapGet("/CDN/{file}", (string file) => File.Exists(Path.Combine(cdnFolder, file))
+                ? Results.File(Path.Combine(cdnFolder, file), "application/octet-stream") : Results.NotFound());
             app.MapGet("/easisign/home/index", (int userid, string user, int docid, LorriNexApi api) =>
             {
                 string name;
