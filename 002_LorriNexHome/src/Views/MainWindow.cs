@@ -115,7 +115,7 @@ namespace LorriNex.Home.Views
             _viewModel = Bootstrapper.Resolve<MainWindowViewModel>();
             DataContext = _viewModel;
             // At most three notifications show at once, in the bottom-right corner.
-            _viewModel.NotificationManager = new WindowNotificationManager(this)
+            _viewModel.NotificationManager = new TimedNotificationManager(this)
             {
                 Position = NotificationPosition.BottomRight,
                 MaxItems = 3
