@@ -23,6 +23,20 @@ namespace LorriNex.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task AppListSurvivesAnEmptyServerUrlAndAnAppsLocationDownloadsItsInstaller()
+        {
+            TestSupport.UpdateConfig(config => { config.SettingsInformation.ServerUrl = ""; config.KnownApplications = null; });
+            Assert.Empty(await AppListUtils.GetApps());
+
+            await System.Threading.Tasks.Task.Run(ServerSupport.StartServer);
+            var app = (await AppListUtils.GetApps()).Find(information => information.DelimitedName == "P7;Signer");
+            var file = await NetworkUtils.DownloadFile(app.Location, app.Location.Split(".")[^1],
+                app.DelimitedName.StripIllegalChars() + "-installer", CommonVars.DataDir + "cache/");
+            Assert.True(File.Exists(file));
+            Assert.EndsWith("-installer.deb", file);
+        }
+
+        [Fact]
         public void VersionComparerOrdersEachPartAndIgnoresMalformedVersions()
         {
             var comparer = new LorriNexVersionComparer();

@@ -13,6 +13,7 @@ namespace LorriNex.Tests
 {
     public class HomeCoreTests
     {
+        [Serializable]
         public class Saved
         {
             public string Name { get; set; }
@@ -72,6 +73,10 @@ namespace LorriNex.Tests
             Assert.Equal(named, await SavedDataHandler.SaveData(new Saved { Name = "second" }, name));
             Assert.Equal("second", (await SavedDataHandler.GetData<Saved>(uniqueName: name)).Single().Name);
             Assert.Equal(new[] { named }, await SavedDataHandler.GetFilePath<Saved>(name));
+
+            var insecure = Guid.NewGuid().ToString("N");
+            Assert.NotNull(await SavedDataHandler.SaveData(new Saved { Name = "plain" }, insecure, insecure: true));
+            Assert.Equal("plain", (await SavedDataHandler.GetData<Saved>(uniqueName: insecure, insecure: true)).Single().Name);
         }
 
         [Fact]
