@@ -1,6 +1,7 @@
 // Stand-in for the LorriNex server: the API that ILorriNexApi calls, the notification hub, the app list
-// of ICdnApi and each app's installer file (from the folder CDN beside the data file), the document web page and an RFC 3161 time-stamp authority, all computed from the data
-// file given at start and the requests, with the state kept in memory.
+// of ICdnApi and each app's installer file (from the folder CDN beside the data file), the document web
+// page and an RFC 3161 time-stamp authority, all computed from the data file given at start and the
+// requests, with the state kept in memory.
 using System;
 using System.IO;
 using System.Linq;
@@ -25,11 +26,12 @@ namespace LorriNexServer
         /// </summary>
         public static WebApplication Build(string[] args)
         {
-            var cdnFolder = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(args.Last(arg => arg.EndsWith(".json")))), "CDN");
+            var dataFile = args.Last(arg => arg.EndsWith(".json"));
+            var cdnFolder = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(dataFile)), "CDN");
             var builder = WebApplication.CreateBuilder(args);
             builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
             builder.Services.AddSignalR();
-            builder.Services.AddSingleton(services => LorriNexApi.Load(args.Last(arg => arg.EndsWith(".json")),
+            builder.Services.AddSingleton(services => LorriNexApi.Load(dataFile,
                 services.GetRequiredService<IHubContext<NotificationHub>>()));
             builder.Services.AddSingleton<TimeStampAuthority>();
             var app = builder.Build();
@@ -63,8 +65,11 @@ namespace LorriNexServer
             app.MapHub<NotificationHub>("/homeapi/hub/notificationhub");
             app.MapPost("/CDN/Toolset/RequestAllApps", (LorriNexApi api) =>
                 Results.Content(JsonConvert.SerializeObject(api.Apps), "application/json"));
-            app.MapGet("/CDN/{file}", (string file) => File.Exists(Path.Combine(cdnFolder, file))
-                ? Results.File(Path.Combine(cdnFolder, file), "application/octet-stream") : Results.NotFound());
+            app.MapGet("/CDN/{file}", (string file) =>
+            {
+                var path = Path.Combine(cdnFolder, file);
+                return File.Exists(path) ? Results.File(path, "application/octet-stream") : Results.NotFound();
+            });
             app.MapGet("/easisign/home/index", (int userid, string user, int docid, LorriNexApi api) =>
             {
                 string name;
