@@ -19,6 +19,11 @@ namespace LorriNex.Tests
             public string Name { get; set; }
         }
 
+        [Serializable]
+        public class Removed : Saved
+        {
+        }
+
         public HomeCoreTests()
         {
             using var context = new HomeDbContext();
@@ -77,6 +82,21 @@ namespace LorriNex.Tests
             var insecure = Guid.NewGuid().ToString("N");
             Assert.NotNull(await SavedDataHandler.SaveData(new Saved { Name = "plain" }, insecure, insecure: true));
             Assert.Equal("plain", (await SavedDataHandler.GetData<Saved>(uniqueName: insecure, insecure: true)).Single().Name);
+        }
+
+        [Fact]
+        public async Task GetDataWithDeleteReadsEveryEntryAndRemovesItsRowAndFile()
+        {
+            var named = Guid.NewGuid().ToString("N");
+            await SavedDataHandler.SaveData(new Removed { Name = "a" });
+            await SavedDataHandler.SaveData(new Removed { Name = "b" });
+            await SavedDataHandler.SaveData(new Removed { Name = "c" }, named);
+
+            Assert.Equal("c", (await SavedDataHandler.GetData<Removed>(true, named)).Single().Name);
+            Assert.Equal(new[] { "a", "b" }, (await SavedDataHandler.GetData<Removed>(true)).Select(removed => removed.Name).OrderBy(name => name));
+            Assert.Empty(await SavedDataHandler.GetData<Removed>());
+            using var reread = new HomeDbContext(); // read back as after a restart
+            Assert.DoesNotContain(reread.SavedData.ToList(), entity => entity.ObjectType == nameof(Removed));
         }
 
         [Fact]

@@ -191,16 +191,26 @@ namespace LorriNex.Home.Core.Functions
                 // The named branch reads a single entry even when more rows carry the same name.
                 list.Add(await ReadData<T>(entity, deleteData, insecure));
 
+                if (deleteData)
+                {
+                    HomeDbContext.SavedData.Remove(entity);
+                    await HomeDbContext.SaveChangesAsync();
+                }
+
                 return list;
             }
 
             var objects = HomeDbContext.SavedData.Where(entity => entity.ObjectType == typeof(T).Name);
 
-            await objects.ForEachAsync(async entity => list.Add(await ReadData<T>(entity, deleteData, insecure)));
+            foreach (var entity in await objects.ToListAsync())
+            {
+                list.Add(await ReadData<T>(entity, deleteData, insecure));
+            }
 
             if (deleteData)
             {
                 HomeDbContext.SavedData.RemoveRange(objects);
+                await HomeDbContext.SaveChangesAsync();
             }
 
             return list;
@@ -208,11 +218,14 @@ namespace LorriNex.Home.Core.Functions
 
         private static async Task<T> ReadData<T>(SavedDataEntity entity, bool deleteData = false, bool insecure = false) where T : class
         {
+            byte[] bytes;
             // ReSharper disable once AssignNullToNotNullAttribute
-            await using var file = File.OpenRead(CommonVars.DataDir + entity.RelativeFilePath);
-
-            // The whole file is read before decoding, since both decoders take a byte array.
-            var bytes = ReadBytes(file);
+            await using (var file = File.OpenRead(CommonVars.DataDir + entity.RelativeFilePath))
+            {
+                // The whole file is read before decoding, since both decoders take a byte array.
+                // It is closed again before a delete below.
+                bytes = ReadBytes(file);
+            }
 
             var t = insecure ? bytes.ToObject<T>() : CryptoUtils.DecryptData<T>(bytes);
 

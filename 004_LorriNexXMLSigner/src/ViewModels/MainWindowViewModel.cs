@@ -281,7 +281,7 @@ namespace LorriNex.XMLSigner.ViewModels
                 DocumentName = "N/A"
             };
 
-            using var fileStream = new FileStream(filename, FileMode.Open);
+            using var fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read);
             var xadesService = new XadesService();
             IList<SignatureDocument> signatureDocuments = xadesService.Load(fileStream);
 

@@ -109,7 +109,7 @@ namespace LorriNex.XMLSigner.Views
             {
                 ViewModel.GetCerts(exc =>
                 {
-                    Dispatcher.UIThread.Post(() => MessageBox.Show(this, "", LanguageUtils.Translated(exc, "Something went wrong."), MessageBoxButtons.Ok));
+                    Dispatcher.UIThread.Post(() => MessageBox.Show(this, LanguageUtils.Translated(exc, "Something went wrong."), LanguageUtils.Translated("Msg_GenericError", "Error"), MessageBoxButtons.Ok));
                 });
                 Dispatcher.UIThread.Post(() =>
                 {

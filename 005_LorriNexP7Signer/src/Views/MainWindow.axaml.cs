@@ -108,7 +108,7 @@ namespace LorriNex.P7Signer.Views
 
         /// <summary>
         /// Certificates load off the UI thread and the combo box is filled through the dispatcher;
-        /// the error callback's key becomes the message box title over an empty message.
+        /// the error callback's key becomes the message box text under an error title.
         /// </summary>
         public async void RefreshCerts()
         {
@@ -117,8 +117,8 @@ namespace LorriNex.P7Signer.Views
                 ViewModel.GetCerts(s =>
                 {
                     Dispatcher.UIThread.Post(() => MessageBox.Show(this,
-                        "",
-                        LanguageUtils.Translated(s, "Something went wrong."), Models.MessageBoxButtons.Ok));
+                        LanguageUtils.Translated(s, "Something went wrong."),
+                        LanguageUtils.Translated("Msg_GenericError", "Error"), Models.MessageBoxButtons.Ok));
 
                 });
 
