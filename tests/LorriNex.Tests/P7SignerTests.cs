@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Security.Cryptography.Pkcs;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 using Avalonia;
 using Avalonia.Controls;
@@ -60,8 +62,32 @@ namespace LorriNex.Tests
         }
 
         [AvaloniaFact]
-        public async Task HistoryKeepsTheSignedFilesNewestFirstAfterAReload()
+        public void AStrangersSelfMadeCertificateIsInvalidAndASignatureWithoutSigningTimeStillVerifies()
         {
+            var dir = Directory.CreateTempSubdirectory().FullName;
+            using var key = RSA.Create(2048);
+            using var stranger = new CertificateRequest("CN=Stranger", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
+                .CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddYears(1));
+            foreach (var (name, certificate) in new[] { ("stranger.txt.p7s", stranger), ("untimed.txt.p7s", CertSupport.CreateInStore("Untimed Signer")) })
+            {
+                var cms = new SignedCms(new ContentInfo("Plain words"u8.ToArray()));
+                cms.ComputeSignature(new CmsSigner(certificate));
+                File.WriteAllBytes(Path.Combine(dir, name), cms.Encode());
+            }
+
+            var viewModel = new MainWindowViewModel();
+            Assert.False(viewModel.VerifySignature(Path.Combine(dir, "stranger.txt.p7s")).Pass);
+            var untimed = viewModel.VerifySignature(Path.Combine(dir, "untimed.txt.p7s"));
+            Assert.True(untimed.Pass);
+            Assert.Equal("N/A", untimed.VerificationResults[0].SignatureTime);
+        }
+
+        [AvaloniaFact]
+        public async Task HistoryStartsEmptyFromAnEmptyFileAndKeepsTheSignedFilesNewestFirstAfterAReload()
+        {
+            Directory.CreateDirectory(CommonVars.DataDir + "p7data");
+            File.WriteAllText(CommonVars.DataDir + "p7data/history.json", "");
+            Assert.Empty(new MainWindowViewModel().HistoryList);
             var (viewModel, p7s) = await Sign("For the record");
             var first = p7s[..^4];
             var second = Path.Combine(Path.GetDirectoryName(first), "later.txt");

@@ -46,6 +46,7 @@ namespace LorriNex.P7Signer.ViewModels
         private string _saveDir;
         private HashAlgorithm _hashAlgorithm = HashAlgorithm.SHA256;
         private FixedSizedQueue<HistoryEntry> _historyList;
+        private readonly AsyncLock _historyLock = new AsyncLock();
 
         private string HistoryLocation
         {
@@ -75,24 +76,24 @@ namespace LorriNex.P7Signer.ViewModels
             LoadHistory();
         }
 
-        private async void LoadHistory()
+        private void LoadHistory()
         {
             var history = new List<HistoryEntry>();
             if (File.Exists(HistoryLocation))
             {
                 try
                 {
-                    var jsonString = await File.ReadAllTextAsync(HistoryLocation);
+                    var jsonString = File.ReadAllText(HistoryLocation);
                     history = Newtonsoft.Json.JsonConvert.DeserializeObject<List<HistoryEntry>>(jsonString);
                 }catch {}
             }
-            _historyList = history.Count > 0 ? new FixedSizedQueue<HistoryEntry>(history, 200) : new FixedSizedQueue<HistoryEntry>(200);
+            _historyList = history?.Count > 0 ? new FixedSizedQueue<HistoryEntry>(history, 200) : new FixedSizedQueue<HistoryEntry>(200);
             _historyList.CollectionChanged += (e, o) =>
             {
                 OnPropertyChanged(nameof(HistoryList));
                 ThreadPool.QueueUserWorkItem(UpdateHistory);
             };
-            // The file is read after the bindings first looked, so they look again.
+            // The file is read at once, so the queue is there before the view reads it or signing adds to it.
             OnPropertyChanged(nameof(HistoryList));
         }
 
@@ -100,6 +101,8 @@ namespace LorriNex.P7Signer.ViewModels
         {
             try
             {
+                // One write at a time: each moves the file aside and writes the whole queue.
+                using var historyLock = await _historyLock.LockAsync();
                 Directory.CreateDirectory(CommonVars.DataDir+"/p7data");
                 if (File.Exists(HistoryLocation))
                 {
@@ -209,8 +212,8 @@ namespace LorriNex.P7Signer.ViewModels
             var signedFileName = _saveDir + "/" + filename.RemoveDirectoryInfo() + ".p7s";
             signedFileName = signedFileName.GetAvailableFileName();
             var signedBytes = SignData(documentBytes, certificate, _hashAlgorithm);
-            _historyList.Enqueue(new HistoryEntry(){SignedFileName = filename, SignedDate = DateTime.Now, Success = true});
             await File.WriteAllBytesAsync(signedFileName, signedBytes);
+            _historyList.Enqueue(new HistoryEntry(){SignedFileName = filename, SignedDate = DateTime.Now, Success = true});
         }
 
         private static byte[] SignData(byte[] data, X509Certificate2 certificate, HashAlgorithm algorithm)
@@ -311,7 +314,7 @@ namespace LorriNex.P7Signer.ViewModels
             if (!splitName[^1].IsNullOrEmpty())
             {
                 outcome.DocumentName = docName;
-                outcome.FileTypeKnown = true;
+                outcome.FileTypeKnown = splitName.Length > 1;
             }
             var signedData = new CmsSignedData(File.ReadAllBytes(filename));
             IX509Store x509Certs = signedData.GetCertificates("Collection");
@@ -333,7 +336,7 @@ namespace LorriNex.P7Signer.ViewModels
                 }
 
                 // Some magic to convert the date time.
-                var signAttr = (signer.SignedAttributes[new DerObjectIdentifier(OidHelper.SigningTime)].AttrValues).ToString();
+                var signAttr = signer.SignedAttributes?[new DerObjectIdentifier(OidHelper.SigningTime)]?.AttrValues.ToString() ?? "N/A";
                 try
                 {
                     signAttr = new DerUtcTime(signAttr.StripSpecificChars("[]")).ToDateTime().ToString("R");
@@ -372,7 +375,7 @@ namespace LorriNex.P7Signer.ViewModels
                 
                 try
                 {
-                    if (!signer.Verify(certificate))
+                    if (!signer.Verify(certificate) || !IsTrusted(certificate, x509Certs))
                         outcome.Pass = false;
                 }
                 // Content that no longer matches its signed digest throws rather than returning false.
@@ -386,6 +389,28 @@ namespace LorriNex.P7Signer.ViewModels
             return outcome;
         }
         
+        /// <summary>
+        /// The signing certificate is trusted when it chains to a root the system trusts (the file's own
+        /// certificates may supply the rest of the chain), or when it is one of the user's own certificates
+        /// in the CurrentUser\My store, which signing uses. Its dates are left to CertificateValid, so a
+        /// time-stamped signature stays valid after its certificate expires.
+        /// </summary>
+        private static bool IsTrusted(Org.BouncyCastle.X509.X509Certificate certificate, IX509Store x509Certs)
+        {
+            using var x509Cert = X509CertificateLoader.LoadCertificate(certificate.GetEncoded());
+            using var chain = new X509Chain();
+            chain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
+            chain.ChainPolicy.VerificationFlags = X509VerificationFlags.IgnoreNotTimeValid;
+            foreach (Org.BouncyCastle.X509.X509Certificate embedded in x509Certs.GetMatches(null))
+                chain.ChainPolicy.ExtraStore.Add(X509CertificateLoader.LoadCertificate(embedded.GetEncoded()));
+            if (chain.Build(x509Cert))
+                return true;
+
+            using var x509Store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+            x509Store.Open(OpenFlags.ReadOnly);
+            return x509Store.Certificates.Find(X509FindType.FindByThumbprint, x509Cert.Thumbprint, false).Count > 0;
+        }
+
         private static List<CertInfoValueContainer> GetCertificateNamedValues(X509Name x509Name)
         {
             var keys = new List<DerObjectIdentifier>(x509Name.GetOidList().Cast<DerObjectIdentifier>());

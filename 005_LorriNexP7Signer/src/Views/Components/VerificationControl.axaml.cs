@@ -81,8 +81,9 @@ namespace LorriNex.P7Signer.Views.Components
 
                 try
                 {
-                    var fileStream = File.Create(fileLocation);
-                    new CmsSignedData(await File.ReadAllBytesAsync(result.FileName)).SignedContent.Write(fileStream);
+                    var signedContent = new CmsSignedData(await File.ReadAllBytesAsync(result.FileName)).SignedContent;
+                    using var fileStream = File.Create(fileLocation);
+                    signedContent.Write(fileStream);
                     fileStream.Close();
                     await fileStream.DisposeAsync();
                     // UseShellExecute hands the extracted file to the OS default application. The file
@@ -119,9 +120,9 @@ namespace LorriNex.P7Signer.Views.Components
                         // appears.
                         if (!saveFilePath.IsNullOrEmpty())
                         {
-                            var fileStream = File.Create(saveFilePath);
-                            new CmsSignedData(await File.ReadAllBytesAsync(result.FileName)).SignedContent
-                                .Write(fileStream);
+                            var signedContent = new CmsSignedData(await File.ReadAllBytesAsync(result.FileName)).SignedContent;
+                            using var fileStream = File.Create(saveFilePath);
+                            signedContent.Write(fileStream);
                             fileStream.Close();
                             await fileStream.DisposeAsync();
                             await MessageBox.Show(lifetime.MainWindow, LanguageUtils.Translated("Msg_FileSaved",
