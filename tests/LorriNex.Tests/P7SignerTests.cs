@@ -88,11 +88,11 @@ namespace LorriNex.Tests
             Directory.CreateDirectory(CommonVars.DataDir + "p7data");
             File.WriteAllText(CommonVars.DataDir + "p7data/history.json", "");
             Assert.Empty(new MainWindowViewModel().HistoryList);
-            var (viewModel, p7s) = await Sign("For the record");
-            var first = p7s[..^4];
-            var second = Path.Combine(Path.GetDirectoryName(first), "later.txt");
-            File.WriteAllText(second, "Later");
-            viewModel.Files.Add(second);
+            var (viewModel, first) = await Sign("For the record");
+            var later = Path.Combine(Path.GetDirectoryName(first), "later.txt");
+            File.WriteAllText(later, "Later");
+            viewModel.Files.Add(later);
+            var second = later + ".p7s";
             Assert.True(await viewModel.GenerateSignatures());
             Assert.Equal(new[] { second, first }, viewModel.HistoryList.Take(2).Select(entry => entry.SignedFileName));
             Assert.True(await Until(() => File.ReadAllText(CommonVars.DataDir + "p7data/history.json").Contains(second)));

@@ -213,7 +213,7 @@ namespace LorriNex.P7Signer.ViewModels
             signedFileName = signedFileName.GetAvailableFileName();
             var signedBytes = SignData(documentBytes, certificate, _hashAlgorithm);
             await File.WriteAllBytesAsync(signedFileName, signedBytes);
-            _historyList.Enqueue(new HistoryEntry(){SignedFileName = filename, SignedDate = DateTime.Now, Success = true});
+            _historyList.Enqueue(new HistoryEntry(){SignedFileName = signedFileName, SignedDate = DateTime.Now, Success = true});
         }
 
         private static byte[] SignData(byte[] data, X509Certificate2 certificate, HashAlgorithm algorithm)
