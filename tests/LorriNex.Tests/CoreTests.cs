@@ -1,8 +1,11 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using LorriNex.Core.Functions;
 using LorriNex.Core.Models;
 using LorriNex.Core.Models.Configs;
+using LorriNex.Core.Models.Information;
 using LorriNex.Translations;
 using Xunit;
 
@@ -34,6 +37,55 @@ namespace LorriNex.Tests
                 app.DelimitedName.StripIllegalChars() + "-installer", CommonVars.DataDir + "cache/");
             Assert.True(File.Exists(file));
             Assert.EndsWith("-installer.deb", file);
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task AppListPutsInstalledAppsLastInNameOrder()
+        {
+            await System.Threading.Tasks.Task.Run(ServerSupport.StartServer);
+            TestSupport.UpdateConfig(config => config.KnownApplications = new List<ApplicationInformation>
+            {
+                new() { DelimitedName = "Beta", Name = new[] { "Beta" }, IsInstalled = true },
+                new() { DelimitedName = "Alpha", Name = new[] { "Alpha" }, IsInstalled = true }
+            });
+            Assert.Equal(new[] { "P7 Signer", "XML Signer", "Alpha", "Beta" },
+                (await AppListUtils.GetApps()).Select(information => information.FullName));
+        }
+
+        [Fact]
+        public void LongTextReadsBackFromCompressionAndMachineEncryption()
+        {
+            var text = string.Concat(Enumerable.Range(0, 5000).Select(i => $"line {i};"));
+            Assert.Equal(text, CompressionUtils.Decompress(CompressionUtils.Compress(text)));
+            Assert.Equal(text, text.EncryptSfText().DecryptSfText());
+        }
+
+        [Fact]
+        public void ShellKeepsEscapedQuotesAndDotnetRunsToTheEndOfALongOutput()
+        {
+            Assert.Equal("a\"b", "printf '%s' \"a\\\"b\"".Bash());
+
+            var folder = Directory.CreateDirectory(Path.Combine(TestSupport.Home, "dotnet-output")).FullName;
+            File.WriteAllText(Path.Combine(folder, "t.fsx"),
+                "System.Console.Out.Write(String.replicate 70000 \" \")\nSystem.IO.File.WriteAllText(__SOURCE_DIRECTORY__ + \"/done\", \"\")\n");
+            $"fsi \"{folder}/t.fsx\"".Dotnet();
+            for (var i = 0; i < 300 && !File.Exists(Path.Combine(folder, "done")); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.True(File.Exists(Path.Combine(folder, "done")));
+        }
+
+        private record Note
+        {
+            public string Text { get; set; }
+        }
+
+        [Fact]
+        public void ReferenceComparerFindsAnObjectAfterItsContentChanges()
+        {
+            var note = new Note { Text = "a" };
+            var set = new HashSet<object>(new LorriNex.Core.Functions.ReferenceEqualityComparer()) { note };
+            note.Text = "b";
+            Assert.Contains(note, set);
         }
 
         [Fact]

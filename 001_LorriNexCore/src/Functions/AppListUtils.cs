@@ -136,7 +136,9 @@ namespace LorriNex.Core.Functions
                     ? !applicationInformation.IsInstalled
                         ? string.CompareOrdinal(information.FullName, applicationInformation.FullName)
                         : -1
-                    : 1);
+                    : !applicationInformation.IsInstalled
+                        ? 1
+                        : string.CompareOrdinal(information.FullName, applicationInformation.FullName));
                 await ConfigManager.UpdateConfig(config);
             }
             catch (Exception)

@@ -34,7 +34,7 @@ namespace LorriNex.Core.Functions
             using var decompressionStream = new GZipStream(source,
                 CompressionMode.Decompress);
             var result = new byte[length];
-            decompressionStream.Read(result, 0, length);
+            decompressionStream.ReadAtLeast(result, length, false);
             return result;
         }
 

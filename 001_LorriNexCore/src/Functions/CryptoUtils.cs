@@ -42,7 +42,7 @@ namespace LorriNex.Core.Functions
             using var cryptoStream =
                 new CryptoStream(memoryStreamCipher, decryptor, CryptoStreamMode.Read);
             var decipheredBytes = new byte[cipher.Length];
-            var plainTextLength = cryptoStream.Read(decipheredBytes, 0, decipheredBytes.Length);
+            var plainTextLength = cryptoStream.ReadAtLeast(decipheredBytes, decipheredBytes.Length, false);
 
             // End it
             memoryStreamCipher.Close();
@@ -87,7 +87,7 @@ namespace LorriNex.Core.Functions
 
         public static string PadStringMod(string str, int mod)
         {
-            for (var i = 0; i < (mod - (str.Length % mod)) + IvBytes; i++, str += " ")
+            for (int i = 0, count = (mod - (str.Length % mod)) + IvBytes; i < count; i++, str += " ")
             {
             }
 

@@ -44,7 +44,7 @@ namespace LorriNex.Core.Functions
                     id += baseId[i];
                     continue;
                 }
-                id += "LorriNexToolsetGenericFallback!"[i];
+                id += "LorriNexToolsetGenericFallback!!"[i];
             }
 
             return id;
@@ -55,8 +55,11 @@ namespace LorriNex.Core.Functions
         /// <summary>
         /// A missing registry key gives an empty string rather than an exception.
         /// </summary>
-        private static string GetWindowsId() =>
-            Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Cryptography")?.GetValue("MachineGuid").ToString() ?? "";
+        private static string GetWindowsId()
+        {
+            using var key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Cryptography");
+            return key?.GetValue("MachineGuid").ToString() ?? "";
+        }
 
         private static string GetMacId() =>
             "ioreg -rd1 -c IOPlatformExpertDevice | awk '/IOPlatformUUID/ { split($0, line, \"\\\"\"); printf(\"%s\\n\", line[4]); }'".Bash();

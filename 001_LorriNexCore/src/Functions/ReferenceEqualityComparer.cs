@@ -15,6 +15,6 @@ namespace LorriNex.Core.Functions
         /// Reference-equal objects share one hash, so this stays consistent with Equals. Null
         /// hashes to 0.
         /// </summary>
-        public override int GetHashCode(object obj) => obj?.GetHashCode() ?? 0;
+        public override int GetHashCode(object obj) => RuntimeHelpers.GetHashCode(obj);
     }
 }

@@ -9,18 +9,16 @@ namespace LorriNex.Core.Functions
     {
         /// <summary>
         /// Runs the command through bash -c and returns its standard output, including any trailing
-        /// newline. Double quotes are escaped so the command stays inside the quoted -c argument.
+        /// newline. The command is passed to -c as one argument, unchanged.
         /// </summary>
         public static string Bash(this string cmd)
         {
-            var escapedArgs = cmd.Replace("\"", "\\\"");
-
-            var process = new Process
+            using var process = new Process
             {
                 StartInfo = new ProcessStartInfo
                 {
                     FileName = "/bin/bash",
-                    Arguments = $"-c \"{escapedArgs}\"",
+                    ArgumentList = { "-c", cmd },
                     RedirectStandardOutput = true,
                     UseShellExecute = false,
                     CreateNoWindow = true
@@ -35,18 +33,17 @@ namespace LorriNex.Core.Functions
         }
 
         /// <summary>
-        /// The cmd.exe counterpart of Bash, run with /c, returning standard output.
+        /// The cmd.exe counterpart of Bash, run with /c, returning standard output. cmd.exe drops
+        /// only the outer quotes and takes the command as written, so its own quotes stay unescaped.
         /// </summary>
         public static string Cmd(this string cmd)
         {
-            var escapedArgs = cmd.Replace("\"", "\\\"");
-
-            var process = new Process
+            using var process = new Process
             {
                 StartInfo = new ProcessStartInfo
                 {
                     FileName = "cmd.exe",
-                    Arguments = $"/c \"{escapedArgs}\"",
+                    Arguments = $"/c \"{cmd}\"",
                     RedirectStandardOutput = true,
                     UseShellExecute = false,
                     CreateNoWindow = true
@@ -63,14 +60,12 @@ namespace LorriNex.Core.Functions
         /// </summary>
         public static void BashNoOutput(this string cmd)
         {
-            var escapedArgs = cmd.Replace("\"", "\\\"");
-
-            var process = new Process
+            using var process = new Process
             {
                 StartInfo = new ProcessStartInfo
                 {
                     FileName = "/bin/bash",
-                    Arguments = $"-c \"{escapedArgs}\"",
+                    ArgumentList = { "-c", cmd },
                     UseShellExecute = true,
                     CreateNoWindow = true,
                 }
@@ -82,7 +77,7 @@ namespace LorriNex.Core.Functions
         {
             cmd.Replace("\\", "\\\\").Replace("\"", "\\\"");
 
-            var process = new Process
+            using var process = new Process
             {
                 StartInfo = new ProcessStartInfo
                 {
@@ -100,7 +95,7 @@ namespace LorriNex.Core.Functions
         /// </summary>
         public static void LaunchNoOutput(this string exec)
         {
-            var process = new Process
+            using var process = new Process
             {
                 StartInfo = new ProcessStartInfo
                 {
@@ -113,19 +108,20 @@ namespace LorriNex.Core.Functions
         }
 
         /// <summary>
-        /// Passes the text as arguments to dotnet and returns once the process has started.
+        /// Passes the text as arguments to dotnet and returns once the process has started. Its
+        /// output is not redirected, so it never waits on a full pipe that nothing reads.
         /// </summary>
         public static void Dotnet(this string exec)
         {
-            var process = new Process
+            using var process = new Process
             {
                 StartInfo = new ProcessStartInfo
                 {
                     FileName = "dotnet",
                     Arguments = exec,
                     UseShellExecute = false,
-                    RedirectStandardOutput = true,
-                    RedirectStandardError = true,
+                    RedirectStandardOutput = false,
+                    RedirectStandardError = false,
                     CreateNoWindow = true,
                 }
             };

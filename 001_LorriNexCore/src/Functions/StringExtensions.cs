@@ -60,7 +60,7 @@ namespace LorriNex.Core.Functions
         {
             // The pattern is not anchored, so the string counts if any part of it matches.
             return Regex.IsMatch(str,
-                @"[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?");
+                @"[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?", RegexOptions.IgnoreCase);
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace LorriNex.Core.Functions
         {
             // Not anchored. True if the string contains a run of 7 to 19 characters that starts
             // and ends with a digit, + or (.
-            return Regex.IsMatch(str, @"([+(\d]{1})(([\d+() -.]){5,17})([+(\d]{1})");
+            return Regex.IsMatch(str, @"([+(\d]{1})(([\d+() .-]){5,17})([+(\d]{1})");
         }
 
         /// <summary>
@@ -231,8 +231,8 @@ namespace LorriNex.Core.Functions
             // Either the last character should be a / or a filename appended to the address
             if (justPath.Last() == '/' && filename == "")
                 justPath = justPath[..^1];
-            else if (justPath.Last() != '/' && filename.Length > 0)
-                justPath += $"/{filename}";
+            else if (filename.Length > 0)
+                justPath += justPath.Last() == '/' ? filename : $"/{filename}";
 
             return justPath;
         }
