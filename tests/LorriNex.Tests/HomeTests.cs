@@ -2,8 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using Avalonia.Controls;
+using Avalonia.Controls.Notifications;
 using Avalonia.Headless.XUnit;
 using LorriNex.Core.APIModels;
 using LorriNex.Core.Functions;
@@ -19,6 +23,7 @@ using LorriNex.Home.ViewModels;
 using LorriNex.Home.ViewModels.Components;
 using LorriNex.Home.Views;
 using LorriNex.Home.Views.Components;
+using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.EntityFrameworkCore;
 using Splat;
 using Xunit;
@@ -60,7 +65,8 @@ namespace LorriNex.Tests
         private class MenuCallback : IMainMenuCallback
         {
             public List<ActivityField> Audit;
-            public void LoadComplete() { }
+            public int Loaded;
+            public void LoadComplete() => Loaded++;
             public void Close() { }
             public void AuditLoaded(int docId, List<ActivityField> auditData) => Audit = auditData;
             public Task<MessageBoxResult> ShowGenericDialog(string text, string title, MessageBoxButtons buttons) =>
@@ -96,7 +102,7 @@ namespace LorriNex.Tests
             TestSupport.UpdateConfig(config => config.SettingsInformation.ServerUrl = "http://127.0.0.1:1/");
             var window = new LoginWindow();
             window.Show();
-            foreach (var (email, password) in new[] {("", "Anna-Pass-1"), ("anna", "Anna-Pass-1"), ("anna@lorrinex.test", "")})
+            foreach (var (email, password) in new[] {("", "Anna-Pass-1"), (null, "Anna-Pass-1"), ("anna", "Anna-Pass-1"), ("anna@lorrinex.test", "")})
             {
                 window.FindControl<TextBox>("Email").Text = email;
                 window.FindControl<TextBox>("Password").Text = password;
@@ -204,6 +210,78 @@ namespace LorriNex.Tests
             var cached = new HomeDbContext().Notifications.Single();
             Assert.Equal(6, cached.DocId);
             Assert.NotEmpty(cached.TypeField);
+        }
+
+        [Fact]
+        public async Task ARefreshKeepsThePendingRowsTheServerSendsWithACapitalisedEmail()
+        {
+            var data = Path.Combine(Directory.CreateTempSubdirectory().FullName, "data.json");
+            File.WriteAllText(data, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "sample-data.json"))
+                .Replace("anna@lorrinex.test", "Anna@LorriNex.test"));
+            ServerSupport.StartServer(0, data);
+            await SignIn();
+            await DocumentFunctions.GetPendingUserDocs(true);
+            var rows = new HomeDbContext().UserPendingDocs.Count();
+            await DocumentFunctions.GetPendingUserDocs(true);
+            Assert.Equal(rows, new HomeDbContext().UserPendingDocs.Count());
+        }
+
+        private class FailingList : IDocumentListViewModel
+        {
+            public int Updates;
+            public Task Init() => Task.CompletedTask;
+            public Task TriggerUpdate()
+            {
+                Updates++;
+                return Task.FromException(new HttpRequestException("offline"));
+            }
+        }
+
+        [Fact]
+        public async Task AFailedRefreshIsTriedOnceMoreOnARebuiltDatabaseAndThenEnds()
+        {
+            var list = new FailingList();
+            var callback = new MenuCallback();
+            new MainWindowViewModel {ListViewModels = {list}}.TriggerFullUserUpdate(callback);
+            await WaitFor(() => callback.Loaded == 1);
+            Assert.Equal(2, list.Updates);
+        }
+
+        [Fact]
+        public async Task TheNotificationClientConnectsOnceTheServerComesUp()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint) listener.LocalEndpoint).Port;
+            listener.Stop();
+            TestSupport.UpdateConfig(config => config.SettingsInformation.ServerUrl = $"http://127.0.0.1:{port}/");
+            var client = new NotificationClient();
+            client.Init();
+            await Task.Delay(1000);
+            ServerSupport.StartServer(port);
+            await WaitFor(() => client.HubConnection.State == HubConnectionState.Connected);
+        }
+
+        /// <summary>
+        /// Records the title of each notification shown.
+        /// </summary>
+        private class Notices : TimedNotificationManager, IManagedNotificationManager
+        {
+            public readonly List<string> Titles = new();
+            public Notices() : base(new Window()) { }
+            public new void Show(object content) => Titles.Add(((NotificationViewModel) content).Title);
+        }
+
+        [AvaloniaFact]
+        public async Task ADownloadOrAuditThatCannotReachTheServerIsReportedAsFailed()
+        {
+            TestSupport.UpdateConfig(config => config.SettingsInformation.ServerUrl = "http://127.0.0.1:1/");
+            var notices = new Notices();
+            var model = new MainWindowViewModel {NotificationManager = notices};
+            model.DownloadDoc(5);
+            model.DownloadAudit(5, new MenuCallback());
+            await WaitFor(() => notices.Titles.Count == 2);
+            Assert.Equal(new[] {"Audit Failed to Load", "Error"}, notices.Titles.Order());
         }
     }
 }

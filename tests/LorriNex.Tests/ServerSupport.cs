@@ -6,14 +6,16 @@ using System.Threading.Tasks;
 namespace LorriNex.Tests
 {
     /// <summary>
-    /// Starts a fresh LorriNex server stand-in with the sample data on a free loopback port and points the
-    /// saved config at it.
+    /// Starts a fresh LorriNex server stand-in with the sample data (or the given data file) on a free
+    /// loopback port (or the given one) and points the saved config at it.
     /// </summary>
     public static class ServerSupport
     {
-        public static string StartServer()
+        public static string StartServer() => StartServer(0);
+
+        public static string StartServer(int port, string dataFile = "sample-data.json")
         {
-            var app = LorriNexServer.Program.Build(new[] { "--urls", "http://127.0.0.1:0", Path.Combine(AppContext.BaseDirectory, "sample-data.json") });
+            var app = LorriNexServer.Program.Build(new[] { "--urls", $"http://127.0.0.1:{port}", Path.Combine(AppContext.BaseDirectory, dataFile) });
             Task.Run(() => app.StartAsync()).Wait();
             var url = $"http://127.0.0.1:{new Uri(app.Urls.First()).Port}/";
             TestSupport.UpdateConfig(config => config.SettingsInformation.ServerUrl = url);

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Avalonia.Threading;
@@ -43,7 +44,7 @@ namespace LorriNex.Home.Functions
                 switch (result)
                 {
                     case MessageBoxResult.Yes:
-                        info.Location = info.UpdateVersion?.Split(";")[1] ?? info.Location;
+                        info.Location = info.UpdateVersion?.Split(";").ElementAtOrDefault(1) ?? info.Location;
                         
                         ThreadPool.QueueUserWorkItem(delegate
                         {
@@ -91,6 +92,8 @@ namespace LorriNex.Home.Functions
             }
             catch (Exception e)
             {
+                // This runs on a pool thread, so the message is posted to the UI thread.
+                Dispatcher.UIThread.Post(() => MessageBox.Show(null, "Msg_SomethingWrong".Translated("Something went wrong."), "Msg_GenericError".Translated("Error"), MessageBoxButtons.Ok));
             }
         }
 

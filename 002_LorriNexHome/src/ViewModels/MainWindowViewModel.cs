@@ -246,9 +246,10 @@ namespace LorriNex.Home.ViewModels
 
 		/// <summary>
 		/// async void, so callers cannot await it. On failure the database is deleted and
-		/// re-migrated, then the whole update runs again after 2 s, with no limit on repeats.
+		/// re-migrated, then the whole update runs once more after 2 s; a failed retry ends the
+		/// refresh.
 		/// </summary>
-		public async void TriggerFullUserUpdate(IMainMenuCallback callback)
+		public async void TriggerFullUserUpdate(IMainMenuCallback callback, bool retry = true)
 		{
 			try
 			{
@@ -263,7 +264,12 @@ namespace LorriNex.Home.ViewModels
 			}
 			catch (Exception e)
 			{
-				
+				if (!retry)
+				{
+					callback.LoadComplete();
+					return;
+				}
+
 				var dbContext = Bootstrapper.Resolve<HomeDbContext>();
 				
 				async Task ClearDb()
@@ -275,14 +281,14 @@ namespace LorriNex.Home.ViewModels
 					}
 					catch
 					{
-						// Calls itself on any failure until both delete and migrate succeed.
-						await ClearDb();
+						// A database that can't be rebuilt is left as it is; the retry below
+						// then fails and ends the refresh.
 					}
 				}
 
 				await Task.Run(ClearDb);
 				await Task.Delay(2000);
-				TriggerFullUserUpdate(callback);
+				TriggerFullUserUpdate(callback, false);
 			}
 		}
 
@@ -358,8 +364,8 @@ namespace LorriNex.Home.ViewModels
 				Bootstrapper.Resolve<LorriNexConfig>().InstallId);
 
 
-			// Any non-success response leaves the local cache untouched.
-			if (!notificationsResponse.ResultField.Contains("success"))
+			// Any non-success response leaves the local cache untouched. The check ignores case.
+			if (!notificationsResponse.ResultField.ToLowerInvariant().Contains("success"))
 				return;
 
 			foreach (var apiNotification in notificationsResponse.NotificationsField)
@@ -409,64 +415,87 @@ namespace LorriNex.Home.ViewModels
 
 		public async void DownloadDoc(int docId)
 		{
-			var response = await ApiHelper.GetLorriNexApi().GetDoc(new ()
+			// async void, so a failed request or write is caught here and shown, as it would
+			// otherwise end the app.
+			try
 			{
-				TokenField = Bootstrapper.Resolve<LorriNexConfig>().UserInfo.TokenField,
-				DocIDField = docId
-			}, Assembly.GetEntryAssembly()?.GetName().Name ?? "",
-				Assembly.GetEntryAssembly()?.GetName().Version?.ToString() ?? "",
-				Bootstrapper.Resolve<LorriNexConfig>().InstallId);
-
-			if (response.ResultField.ToLowerInvariant().Contains("success"))
-			{
-				await Task.Run(async () =>
+				var response = await ApiHelper.GetLorriNexApi().GetDoc(new ()
 				{
-					// With no folder set, "LorriNex Downloads" under Documents is used, created if
-					// missing.
-					var downloadDir = Bootstrapper.Resolve<LorriNexConfig>().DownloadDirectory ??
-									  Directory.CreateDirectory(Path.Combine(
-											  Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments,
-												  Environment.SpecialFolderOption.Create),
-											  "LorriNex Downloads"))
-										  .FullName;
+					TokenField = Bootstrapper.Resolve<LorriNexConfig>().UserInfo.TokenField,
+					DocIDField = docId
+				}, Assembly.GetEntryAssembly()?.GetName().Name ?? "",
+					Assembly.GetEntryAssembly()?.GetName().Version?.ToString() ?? "",
+					Bootstrapper.Resolve<LorriNexConfig>().InstallId);
 
-					// Strips directory parts from the server-supplied name, so "../x" with
-					// extension "pdf" becomes "x.pdf" inside downloadDir.
-					var fileName = Path.GetFileName(response.DocNameField + "." + response.ExtensionField);
+				if (response.ResultField.ToLowerInvariant().Contains("success"))
+				{
+					await Task.Run(async () =>
+					{
+						// With no folder set, "LorriNex Downloads" under Documents is used, created if
+						// missing.
+						var downloadDir = Bootstrapper.Resolve<LorriNexConfig>().DownloadDirectory ??
+										  Directory.CreateDirectory(Path.Combine(
+												  Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments,
+													  Environment.SpecialFolderOption.Create),
+												  "LorriNex Downloads"))
+											  .FullName;
 
-					var outFile = Path.Combine(downloadDir, fileName)
-						.GetAvailableFileName();
+						// Strips directory parts from the server-supplied name, so "../x" with
+						// extension "pdf" becomes "x.pdf" inside downloadDir.
+						var fileName = Path.GetFileName(response.DocNameField + "." + response.ExtensionField);
 
-					var byteData = response.DocField.FromBase64();
+						var outFile = Path.Combine(downloadDir, fileName)
+							.GetAvailableFileName();
 
-					await File.WriteAllBytesAsync(outFile, byteData);
+						var byteData = response.DocField.FromBase64();
 
-					// This runs on a pool thread, so the notification is posted to the UI thread.
-					Dispatcher.UIThread.Post(() =>
-						{
-							Bootstrapper.Resolve<MainWindowViewModel>().NotificationManager?.Show(
-								new NotificationViewModel()
-								{
-									Expiration =
-										TimeSpan.FromSeconds(10),
-									Title = LanguageUtils.Translated("Msg_Download_Complete", "Download Complete"),
-									Message = response.DocNameField,
-									Link = outFile
-								});
-						}, DispatcherPriority.Normal);
-				});
+						await File.WriteAllBytesAsync(outFile, byteData);
+
+						// This runs on a pool thread, so the notification is posted to the UI thread.
+						Dispatcher.UIThread.Post(() =>
+							{
+								Bootstrapper.Resolve<MainWindowViewModel>().NotificationManager?.Show(
+									new NotificationViewModel()
+									{
+										Expiration =
+											TimeSpan.FromSeconds(10),
+										Title = LanguageUtils.Translated("Msg_Download_Complete", "Download Complete"),
+										Message = response.DocNameField,
+										Link = outFile
+									});
+							}, DispatcherPriority.Normal);
+					});
+				}
+			}
+			catch (Exception)
+			{
+				Dispatcher.UIThread.Post(() => NotificationManager?.Show(new NotificationViewModel
+				{
+					Expiration = TimeSpan.FromSeconds(5),
+					Title = LanguageUtils.Translated("Msg_GenericError", "Error"),
+					Message = LanguageUtils.Translated("Msg_SomethingWrong", "Something went wrong")
+				}), DispatcherPriority.Normal);
 			}
 		}
 
 		public async void DownloadAudit(int docId, IMainMenuCallback? callback)
 		{
-			var response = await ApiHelper.GetLorriNexApi().GetDocumentAudit(new GetDocumentAuditRequest()
+			GetDocumentAuditResponse response;
+			try
 			{
-				TokenField = Bootstrapper.Resolve<LorriNexConfig>().UserInfo.TokenField,
-				DocIdField = docId.ToString()
-			}, Assembly.GetEntryAssembly()?.GetName().Name ?? "",
-				Assembly.GetEntryAssembly()?.GetName().Version?.ToString() ?? "",
-				Bootstrapper.Resolve<LorriNexConfig>().InstallId);
+				response = await ApiHelper.GetLorriNexApi().GetDocumentAudit(new GetDocumentAuditRequest()
+				{
+					TokenField = Bootstrapper.Resolve<LorriNexConfig>().UserInfo.TokenField,
+					DocIdField = docId.ToString()
+				}, Assembly.GetEntryAssembly()?.GetName().Name ?? "",
+					Assembly.GetEntryAssembly()?.GetName().Version?.ToString() ?? "",
+					Bootstrapper.Resolve<LorriNexConfig>().InstallId);
+			}
+			catch (Exception)
+			{
+				// A failed request is shown as a failed load below; async void would end the app.
+				response = new GetDocumentAuditResponse { ResultField = "Failed" };
+			}
 
 			// A null callback is treated as a failure even when the server succeeded.
 			if (response.ResultField.ToLowerInvariant().Contains("success") && callback != null)

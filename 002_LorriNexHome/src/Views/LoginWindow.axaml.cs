@@ -57,10 +57,11 @@ namespace LorriNex.Home.Views
         /// </summary>
         public async void Login(object sender, RoutedEventArgs e)
         {
-            // The email is lowercased the same way as the automatic sign-in at startup.
+            // The email is lowercased the same way as the automatic sign-in at startup. An empty
+            // box may hold null, which is checked below as an empty email.
             var request = new LoginRequest
             {
-                UserNameField = _email.Text.ToLowerInvariant(),
+                UserNameField = (_email.Text ?? "").ToLowerInvariant(),
                 PasswordField = _password.Text
             };
 

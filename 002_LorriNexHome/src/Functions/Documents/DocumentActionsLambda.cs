@@ -2,6 +2,7 @@ using System;
 using LorriNex.Core.APIModels;
 using LorriNex.Home.Interfaces;
 using LorriNex.Home.ViewModels;
+using Sentry;
 
 namespace LorriNex.Home.Functions.Documents
 {
@@ -26,6 +27,7 @@ namespace LorriNex.Home.Functions.Documents
             }
             catch (Exception e)
             {
+                SentrySdk.CaptureException(e);
             }
         }
 
@@ -37,6 +39,7 @@ namespace LorriNex.Home.Functions.Documents
             }
             catch (Exception e)
             {
+                SentrySdk.CaptureException(e);
             }
         }
 
@@ -48,6 +51,7 @@ namespace LorriNex.Home.Functions.Documents
             }
             catch (Exception e)
             {
+                SentrySdk.CaptureException(e);
             }
         }
     }

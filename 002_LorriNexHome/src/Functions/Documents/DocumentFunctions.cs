@@ -88,13 +88,14 @@ namespace LorriNex.Home.Functions.Documents
             foreach (var dbDoc in dbContext.UserPendingDocs.Where(e => e.Outdated == false && e.UserEmailField == config.UserInfo.Email))
             {
                 // A row matches only on doc id, requested user email and requested by together, so
-                // a new requester for the same doc becomes a separate row.
+                // a new requester for the same doc becomes a separate row. The email is compared in
+                // the lowercased form it is stored in.
                 if (response.PendingDocumentsListField.Any(f =>
-                    f.DocIDField == dbDoc.DocIDField && f.RequestedUserEmailField == dbDoc.RequestedUserEmailField && f.RequestedByField == dbDoc.RequestedByField))
+                    f.DocIDField == dbDoc.DocIDField && f.RequestedUserEmailField.ToLowerInvariant() == dbDoc.RequestedUserEmailField && f.RequestedByField == dbDoc.RequestedByField))
                 {
 
                     var doc = response.PendingDocumentsListField.Find(f =>
-                    f.DocIDField == dbDoc.DocIDField && f.RequestedUserEmailField == dbDoc.RequestedUserEmailField && f.RequestedByField == dbDoc.RequestedByField);
+                    f.DocIDField == dbDoc.DocIDField && f.RequestedUserEmailField.ToLowerInvariant() == dbDoc.RequestedUserEmailField && f.RequestedByField == dbDoc.RequestedByField);
 
                     if (doc is not null)
                     {

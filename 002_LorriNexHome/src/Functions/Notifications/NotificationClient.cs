@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using Avalonia.Threading;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.DependencyInjection;
@@ -23,10 +24,34 @@ namespace LorriNex.Home.Functions.Notifications
                 .AddJsonProtocol(options => { options.PayloadSerializerOptions.PropertyNameCaseInsensitive = true; })
                 .Build();
 
-            HubConnection.StartAsync();
+            Start();
 
             HubConnection.On("Register", Register);
             HubConnection.On<Notification>("ShowNotification", ShowNotification);
+        }
+
+        /// <summary>
+        /// The automatic reconnect covers only a connection once made, so a first start that fails
+        /// (e.g. the server is not reachable yet) is tried again after the reconnect delays.
+        /// </summary>
+        private async void Start()
+        {
+            var retryPolicy = new ContinuousRetryPolicy();
+            for (var retries = 0; ; retries++)
+            {
+                try
+                {
+                    await HubConnection.StartAsync();
+                    return;
+                }
+                catch (Exception e)
+                {
+                    var delay = retryPolicy.NextRetryDelay(new RetryContext { PreviousRetryCount = retries, RetryReason = e });
+                    if (delay == null)
+                        return;
+                    await Task.Delay(delay.Value);
+                }
+            }
         }
 
         private void ShowNotification(Notification serverNotification)

@@ -143,9 +143,12 @@ namespace LorriNex.Home.Views.Components.Tabs
                         {
                             if (entity.DocIDField != docId) continue;
 
+                            // The row previewed until now is read here, as PreviewedRow may be the
+                            // new row by the time the posted collapse runs.
+                            var previewedRowOld = PreviewedRow;
                             Dispatcher.UIThread.Post(() =>
                             {
-                                Grid previewGridOld = PreviewedRow?.GetVisualDescendant<Grid>("PreviewGrid");
+                                Grid previewGridOld = previewedRowOld?.GetVisualDescendant<Grid>("PreviewGrid");
                                 if (previewGridOld != null)
                                 {
                                     previewGridOld.Classes.Remove("Open");

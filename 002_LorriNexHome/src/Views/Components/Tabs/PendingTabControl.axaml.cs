@@ -272,27 +272,32 @@ namespace LorriNex.Home.Views.Components.Tabs {
 			var signedDocs = 0;
 			var erroredDocs = 0;
 			var errorMessages = "";
+			var responseLock = new object();
 			// The handler goes in the first slot and the other two are null. RejectDocumentsList
 			// uses the third slot.
 			DocumentActionsLambda callback = new DocumentActionsLambda(response => {
-				if (response.ResultField.ToLowerInvariant().Contains("success"))
-					signedDocs++;
-				else
+				// Responses arrive on pool threads at once, so each is counted under the lock.
+				lock (responseLock)
 				{
-					erroredDocs++;
-					// Each failure adds one line, and all of them are shown together in the final
-					// error dialog.
-					errorMessages = errorMessages + response.ResultField + "\n";
-				}
-
-				if ((signedDocs + erroredDocs) >= totalDocs)
-				{
-					_viewModel.SigningBusy = false;
-					_viewModel?.TriggerUpdate();
-
-					if (erroredDocs > 0)
+					if (response.ResultField.ToLowerInvariant().Contains("success"))
+						signedDocs++;
+					else
 					{
-						MainMenuCallback?.ShowGenericDialog(LanguageUtils.Translated("Msg_SignError", "An error occurred while trying to sign the document") + "\n\n" + errorMessages, LanguageUtils.Translated("Msg_GenericError"), MessageBoxButtons.Ok);
+						erroredDocs++;
+						// Each failure adds one line, and all of them are shown together in the final
+						// error dialog.
+						errorMessages = errorMessages + response.ResultField + "\n";
+					}
+
+					if ((signedDocs + erroredDocs) >= totalDocs)
+					{
+						_viewModel.SigningBusy = false;
+						_viewModel?.TriggerUpdate();
+
+						if (erroredDocs > 0)
+						{
+							MainMenuCallback?.ShowGenericDialog(LanguageUtils.Translated("Msg_SignError", "An error occurred while trying to sign the document") + "\n\n" + errorMessages, LanguageUtils.Translated("Msg_GenericError"), MessageBoxButtons.Ok);
+						}
 					}
 				}
 			}, null, null);
@@ -310,21 +315,26 @@ namespace LorriNex.Home.Views.Components.Tabs {
 			var totalDocs = docsToSign.Count;
 			var rejectedDocs = 0;
 			var erroredDocs = 0;
+			var responseLock = new object();
 			DocumentActionsLambda callback = new DocumentActionsLambda(null, null, response => {
-				if (response.ResultField.ToLowerInvariant().Contains("success"))
-					rejectedDocs++;
-				else
+				// Responses arrive on pool threads at once, so each is counted under the lock.
+				lock (responseLock)
 				{
-					erroredDocs++;
-				}
-
-				if ((rejectedDocs + erroredDocs) >= totalDocs)
-				{
-					_viewModel?.TriggerUpdate();
-
-					if (erroredDocs > 0)
+					if (response.ResultField.ToLowerInvariant().Contains("success"))
+						rejectedDocs++;
+					else
 					{
-						MainMenuCallback?.ShowGenericDialog(LanguageUtils.Translated("Msg_SomethingWrong"), LanguageUtils.Translated("Msg_GenericError"), MessageBoxButtons.Ok);
+						erroredDocs++;
+					}
+
+					if ((rejectedDocs + erroredDocs) >= totalDocs)
+					{
+						_viewModel?.TriggerUpdate();
+
+						if (erroredDocs > 0)
+						{
+							MainMenuCallback?.ShowGenericDialog(LanguageUtils.Translated("Msg_SomethingWrong"), LanguageUtils.Translated("Msg_GenericError"), MessageBoxButtons.Ok);
+						}
 					}
 				}
 			});
@@ -401,10 +411,10 @@ namespace LorriNex.Home.Views.Components.Tabs {
 				if(children != null) {
 					foreach(DataGridRow row in children) {
 						if(row.DataContext is PendingDocumentEntity pending && pending.DocIDField == docId) {
-							// Collapses the row that was previewed when this posted action runs.
+							// Collapses the row previewed until now; it is read here, as PreviewedRow
+							// may be the new row by the time the posted action runs.
+							DataGridRow? previewedRow = PreviewedRow;
 							Dispatcher.UIThread.Post(() => {
-								DataGridRow? previewedRow = PreviewedRow;
-
 								var grid = previewedRow?.GetVisualDescendant<Grid>("PreviewGrid");
 								if(grid != null) {
 									grid.Classes.Remove("Open");
