@@ -200,9 +200,9 @@ namespace LorriNex.Home.Core.Functions
                 return list;
             }
 
-            var objects = HomeDbContext.SavedData.Where(entity => entity.ObjectType == typeof(T).Name);
+            var objects = await HomeDbContext.SavedData.Where(entity => entity.ObjectType == typeof(T).Name).ToListAsync();
 
-            foreach (var entity in await objects.ToListAsync())
+            foreach (var entity in objects)
             {
                 list.Add(await ReadData<T>(entity, deleteData, insecure));
             }
