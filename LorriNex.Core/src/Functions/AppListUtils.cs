@@ -132,13 +132,13 @@ namespace LorriNex.Core.Functions
 
                 config.KnownApplications.Remove(configAppsToRemove);
                 config.KnownApplications.AddRange(configAppsToAdd);
-                config.KnownApplications.Sort((information, applicationInformation) => !information.IsInstalled
-                    ? !applicationInformation.IsInstalled
-                        ? string.CompareOrdinal(information.FullName, applicationInformation.FullName)
+                config.KnownApplications.Sort((first, second) => !first.IsInstalled
+                    ? !second.IsInstalled
+                        ? string.CompareOrdinal(first.FullName, second.FullName)
                         : -1
-                    : !applicationInformation.IsInstalled
+                    : !second.IsInstalled
                         ? 1
-                        : string.CompareOrdinal(information.FullName, applicationInformation.FullName));
+                        : string.CompareOrdinal(first.FullName, second.FullName));
                 await ConfigManager.UpdateConfig(config);
             }
             catch (Exception)

@@ -27,8 +27,8 @@ namespace LorriNex.Core.Functions
             var cipher = fullCipher.Skip(SaltBytes + IvBytes)
                 .Take(fullCipher.Length - SaltBytes - IvBytes).ToArray();
 
-            using var d = new Rfc2898DeriveBytes(passPhrase, salt, DerivationIterations);
-            var key = d.GetBytes(SaltBytes);
+            using var keyDerivation = new Rfc2898DeriveBytes(passPhrase, salt, DerivationIterations);
+            var key = keyDerivation.GetBytes(SaltBytes);
 
             using var aes = new AesCryptoServiceProvider
             {
@@ -55,8 +55,8 @@ namespace LorriNex.Core.Functions
             var saltBytes = GenerateBitsOfRandomEntropy(SaltBytes);
             var ivBytes = GenerateBitsOfRandomEntropy(IvBytes);
             var plainTextBytes = Encoding.UTF8.GetBytes(plainText);
-            using var d = new Rfc2898DeriveBytes(passPhrase, saltBytes, DerivationIterations);
-            var key = d.GetBytes(SaltBytes);
+            using var keyDerivation = new Rfc2898DeriveBytes(passPhrase, saltBytes, DerivationIterations);
+            var key = keyDerivation.GetBytes(SaltBytes);
             using var aes = new AesCryptoServiceProvider
             {
                 BlockSize = 128,
@@ -75,9 +75,9 @@ namespace LorriNex.Core.Functions
             return Convert.ToBase64String(cipherTextBytes);
         }
 
-        private static byte[] GenerateBitsOfRandomEntropy(int num)
+        private static byte[] GenerateBitsOfRandomEntropy(int byteCount)
         {
-            var bits = new byte[num];
+            var bits = new byte[byteCount];
 
             using var rng = new RNGCryptoServiceProvider();
             rng.GetBytes(bits);
@@ -96,10 +96,8 @@ namespace LorriNex.Core.Functions
 
         public static byte[] EncryptData<T>(T obj, byte[] key = null, byte[] iv = null)
         {
-            var result = new byte[0];
-
             using var aes = Aes.Create();
-            if (aes == null) return result;
+            if (aes == null) return new byte[0];
             aes.Padding = PaddingMode.Zeros;
             aes.Key = key ?? CryptoKey;
             aes.IV = iv ?? CryptoIv;
@@ -111,15 +109,13 @@ namespace LorriNex.Core.Functions
                 aesStream.Write(serialized, 0, serialized.Length);
             }
 
-            result = resultStream.ToArray();
-            return result;
+            return resultStream.ToArray();
         }
 
         public static T DecryptData<T>(byte[] data, byte[] key = null, byte[] iv = null)
         {
-            var result = default(T);
             using var aes = Aes.Create();
-            if (aes == null) return result;
+            if (aes == null) return default;
             aes.Padding = PaddingMode.Zeros;
             aes.Key = key ?? CryptoKey;
             aes.IV = iv ?? CryptoIv;
@@ -128,8 +124,7 @@ namespace LorriNex.Core.Functions
             using var resultStream = new MemoryStream(data);
             using var aesStream = new CryptoStream(resultStream, decrypt, CryptoStreamMode.Read);
             using var reader = new StreamReader(aesStream, Encoding.UTF8);
-            result = JsonConvert.DeserializeObject<T>(reader.ReadToEnd().TrimEnd('\0'));
-            return result;
+            return JsonConvert.DeserializeObject<T>(reader.ReadToEnd().TrimEnd('\0'));
         }
 
         public static string RandomString(int length)

@@ -16,15 +16,13 @@ namespace LorriNex.Core.Functions
         private static string GetMachineId()
         {
             // Any platform value other than the three listed gives an empty ID.
-            var rawId = SharedFunctions.GetPlatformType() switch
+            return SharedFunctions.GetPlatformType() switch
             {
                 CommonEnums.PlatformType.Mac => GetMacId(),
                 CommonEnums.PlatformType.Windows => GetWindowsId(),
                 CommonEnums.PlatformType.Linux => GetLinuxId(),
                 _ => ""
             };
-
-            return rawId;
         }
 
         /// <summary>

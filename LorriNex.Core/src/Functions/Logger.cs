@@ -27,12 +27,12 @@ namespace LorriNex.Core.Functions
             {
                 // A null assembly sends the entry to generalLog.log; otherwise each assembly gets
                 // its own file, e.g. LorriNex.Core.log.
-                var module1 = "generalLog.log";
+                var logFileName = "generalLog.log";
                 if (module is not null)
-                    module1 = $"{module.GetName().Name}.log";
+                    logFileName = $"{module.GetName().Name}.log";
 
                 var targetLog =
-                    $"{CommonVars.ConfigDir}/logs/{module1}";
+                    $"{CommonVars.ConfigDir}/logs/{logFileName}";
 
                 // Creates the logs folder on first use and does nothing when it already exists.
                 Directory.CreateDirectory($"{CommonVars.ConfigDir}/logs");
@@ -40,10 +40,10 @@ namespace LorriNex.Core.Functions
                 // One entry holds a UTC round-trip timestamp, the code in parentheses and the
                 // message, separated by tabs. The exception overloads add line breaks, so one
                 // entry can span several lines.
-                var strippedMessage =
+                var entry =
                     $"{DateTime.UtcNow:O}\t({code})\t{message}\n";
 
-                await File.AppendAllTextAsync(targetLog, strippedMessage, Encoding.UTF8);
+                await File.AppendAllTextAsync(targetLog, entry, Encoding.UTF8);
             }
             catch (Exception)
             {

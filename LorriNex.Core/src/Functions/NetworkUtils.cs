@@ -45,7 +45,7 @@ namespace LorriNex.Core.Functions
                 request.AllowAutoRedirect = false; // find out if this site is up and don't follow a redirector
                 // HEAD asks only for headers, so no response body is downloaded.
                 request.Method = "HEAD";
-                using var response = (HttpWebResponse) request.GetResponse();
+                using var response = request.GetResponse();
                 return true;
             }
             catch
@@ -62,8 +62,8 @@ namespace LorriNex.Core.Functions
         public static bool IsValidUri(this string uri)
         {
             Uri uriResult = null;
-            var createdUrl = Uri.IsWellFormedUriString(uri, UriKind.Absolute) || Uri.TryCreate(uri, UriKind.Absolute, out uriResult);
-            return createdUrl || uriResult?.Scheme == Uri.UriSchemeHttp || uriResult?.Scheme == Uri.UriSchemeHttps;
+            var isAbsoluteUri = Uri.IsWellFormedUriString(uri, UriKind.Absolute) || Uri.TryCreate(uri, UriKind.Absolute, out uriResult);
+            return isAbsoluteUri || uriResult?.Scheme == Uri.UriSchemeHttp || uriResult?.Scheme == Uri.UriSchemeHttps;
         }
         
         /// <summary>

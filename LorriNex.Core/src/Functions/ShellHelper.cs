@@ -75,8 +75,6 @@ namespace LorriNex.Core.Functions
         
         public static void CmdNoOutput(this string cmd)
         {
-            cmd.Replace("\\", "\\\\").Replace("\"", "\\\"");
-
             using var process = new Process
             {
                 StartInfo = new ProcessStartInfo
@@ -111,14 +109,14 @@ namespace LorriNex.Core.Functions
         /// Passes the text as arguments to dotnet and returns once the process has started. Its
         /// output is not redirected, so it never waits on a full pipe that nothing reads.
         /// </summary>
-        public static void Dotnet(this string exec)
+        public static void Dotnet(this string arguments)
         {
             using var process = new Process
             {
                 StartInfo = new ProcessStartInfo
                 {
                     FileName = "dotnet",
-                    Arguments = exec,
+                    Arguments = arguments,
                     UseShellExecute = false,
                     RedirectStandardOutput = false,
                     RedirectStandardError = false,

@@ -202,7 +202,7 @@ namespace LorriNex.Core.Functions
             var lastPathIndex = path.LastIndexOfAny("\\/".ToCharArray());
             // With no separator, LastIndexOfAny gives -1, so the whole string is kept before
             // stripping.
-            return (path.Substring(lastPathIndex + 1)).StripIllegalChars();
+            return path.Substring(lastPathIndex + 1).StripIllegalChars();
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace LorriNex.Core.Models
         /// <summary>
         /// Configuration directory
         /// </summary>
-        public static string ConfigDir => Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) + "/" + ".SFConfig/";
+        public static string ConfigDir => Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) + "/.SFConfig/";
         /// <summary>
         /// Data directory
         /// </summary>

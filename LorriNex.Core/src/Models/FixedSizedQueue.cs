@@ -97,8 +97,8 @@ namespace LorriNex.Core.Models
         /// <summary>
         /// Adds an item to the queue, dropping the oldest items while the limit is exceeded.
         /// </summary>
-        /// <param name="obj">the item to be added</param>
-        public void Enqueue(T obj)
+        /// <param name="item">the item to be added</param>
+        public void Enqueue(T item)
         {
             lock (_lock)
             {
@@ -106,7 +106,7 @@ namespace LorriNex.Core.Models
                 // calls Enqueue gets here; this check stops it when more than one handler is
                 // attached.
                 CheckReentrancy();
-                _queue.Enqueue(obj);
+                _queue.Enqueue(item);
 
                 // A loop, not a single Dequeue, because a queue built from a larger collection can
                 // be several items over. With limit 3 holding a, b, c, enqueuing d leaves b, c, d.

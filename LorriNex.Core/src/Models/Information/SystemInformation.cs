@@ -13,17 +13,17 @@ namespace LorriNex.Core.Models.Information
     public class SystemInformation
     {
         /// <summary>
-        /// System Platform Type - Desktop or CommandLine
+        /// System Platform Type - Windows, Linux or Mac
         /// </summary>
         public CommonEnums.PlatformType SystemPlatform { get; } = SharedFunctions.GetPlatformType();
 
         /// <summary>
         /// Description of the operating system
         /// </summary>
-        public string OsBuildVersion { get; } = RuntimeInformation.OSDescription;
+        public string OsBuildDescription { get; } = RuntimeInformation.OSDescription;
         /// <summary>
         /// Version of the operating system
         /// </summary>
-        public string OsBuildDescription { get; } = Environment.OSVersion.Version.ToString();
+        public string OsBuildVersion { get; } = Environment.OSVersion.Version.ToString();
     }
 }
