@@ -26,7 +26,7 @@ namespace LorriNex.Home.Core.Functions
             // This is the runtime type's short name, not T's. An object saved through a base type
             // is filed under its own class name, and lookups compare names only, without
             // namespaces.
-            var type = t.GetType().Name;
+            var typeName = t.GetType().Name;
 
             // A named entry that has not expired is overwritten in place. It keeps its path and
             // its original expiry, and only the object type is updated.
@@ -38,8 +38,6 @@ namespace LorriNex.Home.Core.Functions
                 // old bytes behind.
                 try
                 {
-                    string relativeFilePath;
-
                     // ReSharper disable once AssignNullToNotNullAttribute
                     await using (var file = File.Create(CommonVars.DataDir + entity.RelativeFilePath))
                     {
@@ -56,15 +54,13 @@ namespace LorriNex.Home.Core.Functions
                                 return null;
                         }
 
-                        entity.ObjectType = type;
+                        entity.ObjectType = typeName;
 
                         HomeDbContext.SavedData.Update(entity);
                         await HomeDbContext.SaveChangesAsync();
 
-                        relativeFilePath = entity.RelativeFilePath;
+                        return entity.RelativeFilePath;
                     }
-
-                    return relativeFilePath;
                 }
                 catch (Exception exception)
                 {
@@ -99,7 +95,7 @@ namespace LorriNex.Home.Core.Functions
                     // path always points to a written file.
                     var entry = await HomeDbContext.SavedData.AddAsync(new SavedDataEntity
                     {
-                        ObjectType = type,
+                        ObjectType = typeName,
                         RelativeFilePath = relativePath,
                         UniqueName = uniqueName ?? "",
                         Expiry = DateTime.UtcNow + TimeSpan.FromDays(14)
@@ -137,9 +133,7 @@ namespace LorriNex.Home.Core.Functions
         /// checked here, and no match gives an empty list, never null.
         /// </summary>
         public static async Task<List<string>> GetFilePath<T>(
-#nullable enable
             string? uniqueName = null
-#nullable disable
         )
             where T : class
         {
@@ -147,11 +141,11 @@ namespace LorriNex.Home.Core.Functions
             {
                 try
                 {
-                    var t = await HomeDbContext.SavedData
+                    var entity = await HomeDbContext.SavedData
                         .Where(e => e.ObjectType == typeof(T).Name && e.UniqueName == uniqueName).FirstAsync();
 
                     // Only the first match is returned, even if several rows share the name.
-                    return new List<string> {t.RelativeFilePath};
+                    return new List<string> {entity.RelativeFilePath};
                 }
                 catch
                 {
@@ -173,9 +167,7 @@ namespace LorriNex.Home.Core.Functions
         /// in different ways.
         /// </summary>
         public static async Task<List<T>> GetData<T>(
-#nullable enable
             bool deleteData = false, string? uniqueName = null,
-#nullable disable
             bool insecure = false) where T : class
         {
             var list = new List<T>();
@@ -279,14 +271,14 @@ namespace LorriNex.Home.Core.Functions
             {
                 // Outdated pending-document rows are deleted and saved before the cache folder is
                 // removed recursively. Any failure, such as a missing folder, is ignored.
-                var baseDataDirPath = CommonVars.DataDir + "cache/";
+                var cacheDirPath = CommonVars.DataDir + "cache/";
                 HomeDbContext.UserPendingDocs.RemoveRange(
                     HomeDbContext.UserPendingDocs.Where(entity => entity.Outdated)
                 );
 
                 HomeDbContext.SaveChanges();
 
-                Directory.Delete(baseDataDirPath, true);
+                Directory.Delete(cacheDirPath, true);
             }
             catch (Exception)
             {
