@@ -108,8 +108,7 @@ namespace LorriNex.Home.Functions
                     await MessageBox.Show(null, "Msg_SomethingWrong".Translated("Something went wrong."), "Msg_GenericError".Translated("Error"), MessageBoxButtons.Ok);
                     return;
                 }
-                string uri = info.Location;
-                string location = await NetworkUtils.DownloadFile(uri,  info.Location.Split(".")[info.Location.Split(".").Length-1], info.DelimitedName.StripIllegalChars() + "-installer", CommonVars.DataDir + "cache/");
+                string location = await NetworkUtils.DownloadFile(info.Location,  info.Location.Split(".")[info.Location.Split(".").Length-1], info.DelimitedName.StripIllegalChars() + "-installer", CommonVars.DataDir + "cache/");
                 if (location == null)
                     return;
                 Dispatcher.UIThread.Post(async () =>
@@ -124,7 +123,6 @@ namespace LorriNex.Home.Functions
             catch
             {
                 await MessageBox.Show(null, "Msg_SomethingWrong".Translated("Something went wrong."), "Msg_GenericError".Translated("Error"), MessageBoxButtons.Ok);
-                return;
             }
         }
     }

@@ -128,7 +128,7 @@ namespace LorriNex.Home.ViewModels
 
 		public async Task<List<ApplicationInformation>> GetOfflineApps()
 		{
-			var apps = (Bootstrapper.Resolve<LorriNexConfig>()).KnownApplications?.ToArray() ??
+			var apps = Bootstrapper.Resolve<LorriNexConfig>().KnownApplications?.ToArray() ??
 					   Array.Empty<ApplicationInformation>();
 
 			// An empty known-app list always forces an online fetch.
@@ -182,7 +182,7 @@ namespace LorriNex.Home.ViewModels
 
 		public string LastRefreshedTranslated =>
 			LanguageUtils.Translated("Msg_LastRefreshed", "Last Refreshed [[A]]")
-				.Replace("[[A]]", LastRefreshedDateTime.ToString("HH:mm"))!;
+				.Replace("[[A]]", LastRefreshedDateTime.ToString("HH:mm"));
 
 		/// <summary>
 		/// Whether the remembered login still holds; when its token has run out it signs in again

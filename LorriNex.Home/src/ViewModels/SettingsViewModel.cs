@@ -13,7 +13,6 @@ using LorriNex.Core.Models.Configs;
 using LorriNex.Home.Models;
 using LorriNex.Home.Views.Components;
 using LorriNex.Translations;
-using Window = Avalonia.Controls.Window;
 
 namespace LorriNex.Home.ViewModels
 {
@@ -30,7 +29,7 @@ namespace LorriNex.Home.ViewModels
 			set
 			{
 				LorriNexConfig.SettingsInformation.Language = value.Name;
-				Thread.CurrentThread.CurrentUICulture = new CultureInfo((value).Name);
+				Thread.CurrentThread.CurrentUICulture = new CultureInfo(value.Name);
 				OnPropertyChanged(nameof(SetLanguage));
 			}
 		}
@@ -45,7 +44,7 @@ namespace LorriNex.Home.ViewModels
 		public string VersionInfo => $"v{Assembly.GetEntryAssembly()?.GetName().Version}";
 
 		/// <summary>
-		/// Setters write straight into the shared config instance. Nothing reaches disk until
+		/// Setters write straight into this view model's config instance. Nothing reaches disk until
 		/// SaveSettings succeeds, but unsaved edits stay in memory.
 		/// </summary>
 		public string ServerUrlVal
@@ -135,8 +134,8 @@ namespace LorriNex.Home.ViewModels
 
 		public SettingsViewModel()
 		{
-			// Holds the same config instance the rest of the app resolves, so edits are visible
-			// everywhere at once.
+			// Each Resolve reads the config anew, so edits stay in this instance until
+			// SaveSettings writes them.
 			LorriNexConfig = Bootstrapper.Resolve<LorriNexConfig>();
 
 			SupportedLanguages = LanguageUtils.GetSupportedToolsetLanguages();

@@ -38,7 +38,7 @@ namespace LorriNex.Home.Views
             background.PointerPressed += (o, e) => BeginMoveDrag(e);
 
             var logoImage = this.FindControl<Image>("LogoImage");
-            logoImage.PointerPressed += (o, e) => BeginMoveDrag((e));
+            logoImage.PointerPressed += (o, e) => BeginMoveDrag(e);
             
             // Set after loading, so this size overrides any size in the markup.
             Width = 480;
@@ -82,10 +82,8 @@ namespace LorriNex.Home.Views
                     return;
                 }
             }
-            catch(Exception e2)
+            catch(Exception)
             {
-                _ = e2;
-                
                 await MessageBox.Show(this, LanguageUtils.Translated("Msg_SomethingWrong", "Something went wrong"), LanguageUtils.Translated("Msg_GenericError", "Error"), MessageBoxButtons.Ok);
                 return;
             }

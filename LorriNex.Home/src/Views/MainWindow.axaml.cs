@@ -86,8 +86,8 @@ namespace LorriNex.Home.Views
         /// </summary>
         public MainWindow(bool launchLogin)
         {
-            Activated += (e, f) => OnWindowFocusGained();
-            Deactivated += (e, f) => OnWindowFocusLost();
+            Activated += (_, _) => OnWindowFocusGained();
+            Deactivated += (_, _) => OnWindowFocusLost();
 
             WindowStartupLocation = WindowStartupLocation.CenterScreen;
 
@@ -214,7 +214,7 @@ namespace LorriNex.Home.Views
                     AutoReset = true
                 };
                 // System.Timers.Timer raises Elapsed on a thread-pool thread, not the UI thread.
-                RefreshTimer.Elapsed += (e, f) =>
+                RefreshTimer.Elapsed += (_, _) =>
                 {
                     TriggerUserUpdate();
                 };
@@ -268,21 +268,21 @@ namespace LorriNex.Home.Views
         /// </summary>
         private async void InitButtons(bool updateOnline = true)
         {
-            List<ApplicationInformation> buttons;
+            List<ApplicationInformation> apps;
             if (updateOnline)
             {
-                buttons = await _viewModel.GetOnlineApps();
+                apps = await _viewModel.GetOnlineApps();
             }
             else
             {
-                buttons = await _viewModel.GetOfflineApps();
+                apps = await _viewModel.GetOfflineApps();
             }
             var comparator = new LorriNexVersionComparer();
             
             // The clear and the adds are posted at the same priority, so the clear runs before any
             // button is added.
             Dispatcher.UIThread.Post(() => ButtonContainer?.Children.Clear(), DispatcherPriority.Normal);
-            buttons?.ForEach((information) =>
+            apps?.ForEach((information) =>
             {
                 var updateVersion = (information.UpdateVersion ?? "").Split(";")[0];
                 if (updateVersion.IsNullOrWhiteSpace())

@@ -46,15 +46,14 @@ namespace LorriNex.Home.Views
 
         public async void SelectDownloadsFolder()
         {
-            const bool IsFolder = false;
-            var dialog = new FolderPickerOpenOptions()
+            var options = new FolderPickerOpenOptions()
             {
-                AllowMultiple = IsFolder
+                AllowMultiple = false
             };
 
             // A null result (dialog cancelled) or an empty selection leaves the downloads folder
             // unchanged.
-            var results = (await StorageProvider.OpenFolderPickerAsync(dialog)).Select(folder => folder.TryGetLocalPath()).ToArray();
+            var results = (await StorageProvider.OpenFolderPickerAsync(options)).Select(folder => folder.TryGetLocalPath()).ToArray();
             
             if (results == null || results != null && results.Length == 0)
             {

@@ -55,8 +55,7 @@ namespace LorriNex.Home.Functions.Documents
             
 
             // Sorted by doc id, newest first. For example, ids 12, 40, 7 come back as 40, 12, 7.
-            List<PendingDocumentEntity> tasks = pendingDocs.OrderByDescending(entity => entity.DocIDField).ToList();
-            return tasks;
+            return pendingDocs.OrderByDescending(entity => entity.DocIDField).ToList();
         }
 
         /// <summary>
@@ -127,12 +126,9 @@ namespace LorriNex.Home.Functions.Documents
 
                 dbContext.UserPendingDocs.Update(dbDoc);
             }
-            var hits = 0;
             // Add reamining docs
             foreach (var doc in response.PendingDocumentsListField)
             {
-
-                hits++;
                 await dbContext.UserPendingDocs.AddAsync(new PendingDocumentEntity
                 {
                     UserEmailField = config.UserInfo.Email,

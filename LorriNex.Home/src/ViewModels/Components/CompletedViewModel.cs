@@ -80,16 +80,16 @@ namespace LorriNex.Home.ViewModels.Components
 
         public void InvertDocumentSelection()
         {
-            List<CompletedDocumentEntity> selected = new List<CompletedDocumentEntity>();
+            List<CompletedDocumentEntity> docs = new List<CompletedDocumentEntity>();
             if (UserCompletedDocs == null)
                 return;
             SelectAll = !SelectAll;
             foreach (var doc in UserCompletedDocs)
             {
                 doc.Selected = SelectAll;
-                selected.Add(doc);
+                docs.Add(doc);
             }
-            UserCompletedDocs = selected;
+            UserCompletedDocs = docs;
         }
         
         public async void SearchUserDocuments(string searchTerm)

@@ -103,16 +103,16 @@ namespace LorriNex.Home.ViewModels.Components
 
         public void InvertDocumentSelection()
         {
-            List<PendingDocumentEntity> selected = new List<PendingDocumentEntity>();
+            List<PendingDocumentEntity> docs = new List<PendingDocumentEntity>();
             if (UserPendingDocs == null)
                 return;
             SelectAll = !SelectAll;
             foreach (var doc in UserPendingDocs)
             {
                 doc.Selected = SelectAll;
-                selected.Add(doc);
+                docs.Add(doc);
             }
-            UserPendingDocs = selected;
+            UserPendingDocs = docs;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -373,7 +373,7 @@ namespace LorriNex.Home.Views.Components.Tabs
             if (currentDoc is not null)
             {
                 // Stops at the document's page count, so page 5 of 5 does not advance.
-                if (PreviewPageNum >= currentDoc?.PageCountField)
+                if (PreviewPageNum >= currentDoc.PageCountField)
                 {
                     return;
                 }
@@ -384,7 +384,7 @@ namespace LorriNex.Home.Views.Components.Tabs
             }
 
             PreviewPageNum++;
-            LoadPreviewImage(currentDoc?.DocIDField ?? 0, false);
+            LoadPreviewImage(currentDoc.DocIDField, false);
         }
 
 

@@ -20,7 +20,6 @@ using LorriNex.Home.Functions.Documents;
 using LorriNex.Home.Models;
 using LorriNex.Home.ViewModels;
 using LorriNex.Translations;
-using StringExtensions = LorriNex.Core.Functions.StringExtensions;
 
 namespace LorriNex.Home.Views.Components.Tabs {
 	public class PendingTabControl : UserControl
@@ -218,15 +217,15 @@ namespace LorriNex.Home.Views.Components.Tabs {
 		public async void RejectSelectedDocuments()
 		{
 			// Every selected document is included, whatever action it requires.
-			List<PendingDocumentEntity> docsToSign = _viewModel.UserPendingDocs.Where(entity => entity.Selected).ToList();
-			if (docsToSign.Count > 0)
+			List<PendingDocumentEntity> docsToReject = _viewModel.UserPendingDocs.Where(entity => entity.Selected).ToList();
+			if (docsToReject.Count > 0)
 			{
 				bool confirmResult = MainMenuCallback != null && await MainMenuCallback.ShowGenericDialog(LanguageUtils.Translated("Msg_ConfirmAllDocReject"), string.Empty, MessageBoxButtons.YesCancel) == MessageBoxResult.Yes;
 
 				if (confirmResult)
 				{
 					await Task.Run(() => {
-						RejectDocumentsList(docsToSign);
+						RejectDocumentsList(docsToReject);
 					});
 				}
 			}
@@ -310,9 +309,9 @@ namespace LorriNex.Home.Views.Components.Tabs {
 		/// Like SignDocumentsList, but it never touches SigningBusy and shows one generic message
 		/// however many rejections fail.
 		/// </summary>
-		private void RejectDocumentsList(IReadOnlyCollection<PendingDocumentEntity> docsToSign)
+		private void RejectDocumentsList(IReadOnlyCollection<PendingDocumentEntity> docsToReject)
 		{
-			var totalDocs = docsToSign.Count;
+			var totalDocs = docsToReject.Count;
 			var rejectedDocs = 0;
 			var erroredDocs = 0;
 			var responseLock = new object();
@@ -340,7 +339,7 @@ namespace LorriNex.Home.Views.Components.Tabs {
 			});
 
 			// Task.WaitAll(t1,t2) is for queued tasks, so a parallized foreach loop is better
-			docsToSign.AsParallel().ForAll(async entity => await DocumentFunctions.RejectDocument(entity.DocIDField, callback));
+			docsToReject.AsParallel().ForAll(async entity => await DocumentFunctions.RejectDocument(entity.DocIDField, callback));
 		}
 
 		/// <summary>
@@ -425,7 +424,7 @@ namespace LorriNex.Home.Views.Components.Tabs {
 							// Clicking the row that is already previewed closes the preview
 							// instead of reopening it.
 							if (((PreviewedRow?.DataContext as PendingDocumentEntity)?.DocIDField ?? 0) ==
-							    ((row.DataContext as PendingDocumentEntity)?.DocIDField ?? 0))
+							    pending.DocIDField)
 							{
 								PreviewClose();
 							}
@@ -435,25 +434,25 @@ namespace LorriNex.Home.Views.Components.Tabs {
 								PreviewedRow = row;
 								// load generic row preview
 								Dispatcher.UIThread.Post(() => {
-									Grid? genericGrid = PreviewedRow.GetVisualDescendant<Grid>("PreviewGrid");
-									if (genericGrid != null)
+									Grid? previewGrid = PreviewedRow.GetVisualDescendant<Grid>("PreviewGrid");
+									if (previewGrid != null)
 									{
-										if (genericGrid.Classes.Contains("Open"))
+										if (previewGrid.Classes.Contains("Open"))
 										{
-											genericGrid.Classes.Remove("Open");
-											genericGrid.Classes.Add("Close");
-											genericGrid.Height = 0;
+											previewGrid.Classes.Remove("Open");
+											previewGrid.Classes.Add("Close");
+											previewGrid.Height = 0;
 										}
 										else
 										{
-											genericGrid.Classes.Remove("Close");
-											genericGrid.Classes.Add("Open");
+											previewGrid.Classes.Remove("Close");
+											previewGrid.Classes.Add("Open");
 											// NaN lets the preview grid size to its content again
 											// after being collapsed to 0.
-											genericGrid.Height = double.NaN;
+											previewGrid.Height = double.NaN;
 											// The zoom is reset so a newly opened document does
 											// not inherit the last one's zoom.
-											genericGrid.GetVisualDescendant<ZoomBorder>("zoomBorder")?.Reset();
+											previewGrid.GetVisualDescendant<ZoomBorder>("zoomBorder")?.Reset();
 											LoadPreviewImage(docId);
 										}
 									}
@@ -480,17 +479,17 @@ namespace LorriNex.Home.Views.Components.Tabs {
 					DocIDField = docId,
 					PageNumberField = PreviewPageNum,
 				};
-				var docItem = await ApiHelper.GetLorriNexApi().GetDocumentThumbnail(req, Assembly.GetEntryAssembly()?.GetName().Name ?? "", Assembly.GetEntryAssembly()?.GetName().Version?.ToString() ?? "",
+				var thumbnail = await ApiHelper.GetLorriNexApi().GetDocumentThumbnail(req, Assembly.GetEntryAssembly()?.GetName().Name ?? "", Assembly.GetEntryAssembly()?.GetName().Version?.ToString() ?? "",
 					Bootstrapper.Resolve<LorriNexConfig>().InstallId);
-				Bitmap bitmap = new Bitmap(new System.IO.MemoryStream(docItem.EncodedImageField
+				Bitmap bitmap = new Bitmap(new System.IO.MemoryStream(thumbnail.EncodedImageField
 						.FromBase64()
 					)
 				);
 
-				PendingDocumentEntity? pEntity = PreviewedRow?.DataContext as PendingDocumentEntity;
+				PendingDocumentEntity? entity = PreviewedRow?.DataContext as PendingDocumentEntity;
 				// The image comes back after an await. If the previewed row now shows another
 				// document, or nothing, this result is dropped.
-				if(pEntity?.DocIDField != docId) return; // at this point in time user may have switched to another item already
+				if(entity?.DocIDField != docId) return; // at this point in time user may have switched to another item already
 
 				if(PreviewedRow?.GetVisualDescendant<Image>("PreviewImage") is { } image) {
 					image.Source = bitmap;
@@ -498,7 +497,7 @@ namespace LorriNex.Home.Views.Components.Tabs {
 					TextBlock? pageNumberText = PreviewedRow?.GetVisualDescendant<TextBlock>("PreviewPageNumber");
 					if(pageNumberText != null) {
 						// For page 2 of a 5-page document this gives "Page 2 of 5".
-						pageNumberText.Text = LanguageUtils.Translated("Msg_PageNumber", "Page [A] of [B]").Replace("[A]", $"{PreviewPageNum}").Replace("[B]", $"{pEntity.PageCountField}");
+						pageNumberText.Text = LanguageUtils.Translated("Msg_PageNumber", "Page [A] of [B]").Replace("[A]", $"{PreviewPageNum}").Replace("[B]", $"{entity.PageCountField}");
 					}
 				}else {
 					Bootstrapper.Resolve<MainWindowViewModel>().NotificationManager?.Show(new NotificationViewModel
@@ -602,14 +601,14 @@ namespace LorriNex.Home.Views.Components.Tabs {
 			// selection, falling back to 0.
 			if (PreviewPageNum <= 1) return;
 			PreviewPageNum--;
-			LoadPreviewImage(((PendingDocumentDataGrid?.SelectedItem as PendingDocumentEntity)?.DocIDField ?? 0), false);
+			LoadPreviewImage((PendingDocumentDataGrid?.SelectedItem as PendingDocumentEntity)?.DocIDField ?? 0, false);
 		}
 
 		public void PreviewNavigateForward()
 		{
 			if (!(PendingDocumentDataGrid?.SelectedItem is PendingDocumentEntity selected) || selected.PageCountField <= PreviewPageNum) return;
 			PreviewPageNum++;
-			LoadPreviewImage(((PendingDocumentDataGrid?.SelectedItem as PendingDocumentEntity)?.DocIDField ?? 0), false);
+			LoadPreviewImage((PendingDocumentDataGrid?.SelectedItem as PendingDocumentEntity)?.DocIDField ?? 0, false);
 		}
 
 		public void Refresh()
