@@ -42,10 +42,10 @@ namespace LorriNex.XMLSigner.ViewModels
             _files = new ObservableCollection<string>();
             // Only the collection created here has this handler. A collection assigned through the
             // Files setter raises nothing when items are added or removed.
-            _files.CollectionChanged += (e, o) => { OnPropertyChanged(nameof(Files)); OnPropertyChanged(nameof(IsFileSelected)); };
+            _files.CollectionChanged += (_, _) => { OnPropertyChanged(nameof(Files)); OnPropertyChanged(nameof(IsFileSelected)); };
 
             _availableCerts = new ObservableCollection<CertReturn>();
-            _availableCerts.CollectionChanged += (e, o) => { OnPropertyChanged(nameof(AvailableCerts)); };
+            _availableCerts.CollectionChanged += (_, _) => { OnPropertyChanged(nameof(AvailableCerts)); };
         }
 
         /// <summary>
@@ -122,31 +122,31 @@ namespace LorriNex.XMLSigner.ViewModels
         /// Replaces the whole list on each call, so repeated calls never accumulate entries. The
         /// handler from the constructor is dropped.
         /// </summary>
-        public void GetCerts(Action<string> message)
+        public void GetCerts(Action<string> onError)
         {
-            List<CertReturn> r = UsbKeyUtilities.ListCerts(message);
+            List<CertReturn> certs = UsbKeyUtilities.ListCerts(onError);
             AvailableCerts = new ObservableCollection<CertReturn>();
 
-            foreach (CertReturn o in r)
+            foreach (CertReturn cert in certs)
             {
                 //Its just a plain string, so we do not need to worry about clearing anything.
-                if (o.CertName.Length > 46)
+                if (cert.CertName.Length > 46)
                 {
                     // A new CertReturn is built so the instance returned by ListCerts keeps its
                     // full name.
                     AvailableCerts.Add(new CertReturn
-                        {CertName = o.CertName.Substring(0, 44) + "...", DataB64 = o.DataB64, SerialNumber = o.SerialNumber});
+                        {CertName = cert.CertName.Substring(0, 44) + "...", DataB64 = cert.DataB64, SerialNumber = cert.SerialNumber});
                 }
                 else
                 {
-                    AvailableCerts.Add(o);
+                    AvailableCerts.Add(cert);
                 }
             }
         }
 
         /// <summary>
         /// Any exception gives false and leaves Files intact, including an empty serial match where
-        /// all[0] throws. Files signed before the failure are already written.
+        /// matches[0] throws. Files signed before the failure are already written.
         /// </summary>
         public async Task<bool> GenerateSignatures()
         {
@@ -161,10 +161,10 @@ namespace LorriNex.XMLSigner.ViewModels
 
                 // validOnly is false, so expired or untrusted certificates with this serial still
                 // match. The first match is used.
-                System.Security.Cryptography.X509Certificates.X509Certificate2Collection all =
+                System.Security.Cryptography.X509Certificates.X509Certificate2Collection matches =
                     x509Store.Certificates.Find(System.Security.Cryptography.X509Certificates.X509FindType.FindBySerialNumber, _certSerial, false);
 
-                using System.Security.Cryptography.X509Certificates.X509Certificate2 certificate = all[0];
+                using System.Security.Cryptography.X509Certificates.X509Certificate2 certificate = matches[0];
                 foreach (string file in Files)
                 {
                     await GenerateSignature(file, certificate);
@@ -288,16 +288,16 @@ namespace LorriNex.XMLSigner.ViewModels
             foreach (SignatureDocument doc in signatureDocuments)
             {
                 // Converted to a BouncyCastle certificate to read the DN attributes by OID.
-                X509Certificate fcert = new X509CertificateParser().ReadCertificate(doc.XadesSignature.GetSigningCertificate().RawData);
+                X509Certificate signingCert = new X509CertificateParser().ReadCertificate(doc.XadesSignature.GetSigningCertificate().RawData);
                 string signatureMethod = doc.XadesSignature.SignatureMethod;
 
                 var item = new VerificationDataContainer
                 {
-                    CertificateValid = fcert.IsValidNow,
-                    IssuerName = fcert.IssuerDN.GetValueList(X509Name.CN).Cast<object>().FirstOrDefault()?.ToString() ?? fcert.IssuerDN.ToString(), //Probably not the best way to manage this...
-                    IssuerInfo = GetCertificateNamedValues(fcert.IssuerDN),
-                    SubjectName = fcert.SubjectDN.GetValueList(X509Name.CN).Cast<object>().FirstOrDefault()?.ToString() ?? fcert.SubjectDN.ToString(),
-                    SubjectInfo = GetCertificateNamedValues(fcert.SubjectDN),
+                    CertificateValid = signingCert.IsValidNow,
+                    IssuerName = signingCert.IssuerDN.GetValueList(X509Name.CN).Cast<object>().FirstOrDefault()?.ToString() ?? signingCert.IssuerDN.ToString(), //Probably not the best way to manage this...
+                    IssuerInfo = GetCertificateNamedValues(signingCert.IssuerDN),
+                    SubjectName = signingCert.SubjectDN.GetValueList(X509Name.CN).Cast<object>().FirstOrDefault()?.ToString() ?? signingCert.SubjectDN.ToString(),
+                    SubjectInfo = GetCertificateNamedValues(signingCert.SubjectDN),
                     SignatureAlgorithm = signatureMethod,
                     SignatureTime = doc.XadesSignature.XadesObject.QualifyingProperties.SignedProperties.SignedSignatureProperties.SigningTime.ToString("R"),
                     ShowVerification = true

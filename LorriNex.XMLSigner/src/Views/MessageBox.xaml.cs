@@ -124,7 +124,7 @@ namespace LorriNex.XMLSigner.Views
 
             var tcs = new TaskCompletionSource<MessageBoxResult>();
             // Subscribed before showing so the task completes however the window is closed.
-            msgBox.Closed += (e, o) =>
+            msgBox.Closed += (_, _) =>
             {
                 tcs.TrySetResult(res);
             };

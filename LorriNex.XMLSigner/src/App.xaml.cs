@@ -42,9 +42,9 @@ namespace LorriNex.XMLSigner
                     AppListUtils.RegisterInstall(Assembly.GetEntryAssembly(), "XML;Signer", true);
                     // Resolves the config factory registered just above, so Bootstrapper.Init must
                     // run first.
-                    var s = Bootstrapper.Resolve<LorriNexConfig>();
-                    Thread.CurrentThread.CurrentCulture = new CultureInfo(s.SettingsInformation.Language);
-                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(s.SettingsInformation.Language);
+                    var config = Bootstrapper.Resolve<LorriNexConfig>();
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo(config.SettingsInformation.Language);
+                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(config.SettingsInformation.Language);
                 }
                 catch (Exception)
                 {

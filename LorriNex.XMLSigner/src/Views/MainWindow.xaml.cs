@@ -78,17 +78,17 @@ namespace LorriNex.XMLSigner.Views
             FileListBox = SigningControl.FindControl<ListBox>("FileList");
             // Selecting an entry removes that file from ViewModel.Files, so clicking a listed file
             // drops it. The removal is posted so it runs after the selection has finished changing.
-            FileListBox.SelectionChanged += (e, o) =>
+            FileListBox.SelectionChanged += (_, _) =>
             {
-                if (FileListBox.SelectedItem is string c)
+                if (FileListBox.SelectedItem is string file)
                 {
-                    Dispatcher.UIThread.Post(() => ViewModel.Files.Remove(c));
+                    Dispatcher.UIThread.Post(() => ViewModel.Files.Remove(file));
                 }
             };
             OutputFolderBox = SigningControl.FindControl<TextBlock>("OutputFolderBox");
 
             // Any press on the window dismisses open verification tooltips.
-            PointerPressed += (e, o) =>
+            PointerPressed += (_, _) =>
             {
                 VerificationControl.VerificationInfoContainer.HideTooltips();
             };
@@ -107,9 +107,9 @@ namespace LorriNex.XMLSigner.Views
         {
             await Task.Run(() =>
             {
-                ViewModel.GetCerts(exc =>
+                ViewModel.GetCerts(errorKey =>
                 {
-                    Dispatcher.UIThread.Post(() => MessageBox.Show(this, LanguageUtils.Translated(exc, "Something went wrong."), LanguageUtils.Translated("Msg_GenericError", "Error"), MessageBoxButtons.Ok));
+                    Dispatcher.UIThread.Post(() => MessageBox.Show(this, LanguageUtils.Translated(errorKey, "Something went wrong."), LanguageUtils.Translated("Msg_GenericError", "Error"), MessageBoxButtons.Ok));
                 });
                 Dispatcher.UIThread.Post(() =>
                 {
@@ -144,12 +144,12 @@ namespace LorriNex.XMLSigner.Views
                 return;
             }
 
-            foreach (var s in files)
+            foreach (var file in files)
             {
                 // Paths that no longer exist are skipped silently.
-                if (File.Exists(s))
+                if (File.Exists(file))
                 {
-                    ViewModel.Files.Add(s);
+                    ViewModel.Files.Add(file);
                 }
             }
 
@@ -163,10 +163,10 @@ namespace LorriNex.XMLSigner.Views
         {
             // Cancelling gives null, Directory.Exists returns false, and the previous SaveDir is
             // kept. The label is refreshed either way.
-            var f = await new OpenFolderDialog().ShowAsync(this);
-            if (Directory.Exists(f))
+            var folder = await new OpenFolderDialog().ShowAsync(this);
+            if (Directory.Exists(folder))
             {
-                ViewModel.SaveDir = f;
+                ViewModel.SaveDir = folder;
             }
 
             Dispatcher.UIThread.Post(() =>
@@ -223,7 +223,7 @@ namespace LorriNex.XMLSigner.Views
                     // AllowMultiple is false, so only the first path matters.
                     verificationResult = MainWindowViewModel.VerifySignature(files[0]);
                 }
-                catch (System.Exception _)
+                catch (System.Exception)
                 {
                     await MessageBox.Show(this, LanguageUtils.Translated("Msg_SomethingWrong", "Something went wrong"),
                         LanguageUtils.Translated("Msg_GenericError", "Error"), MessageBoxButtons.Ok);
