@@ -70,9 +70,9 @@ namespace LorriNex.P7Signer.ViewModels
         public MainWindowViewModel()
         {
             _files = new ObservableCollection<string>();
-            _files.CollectionChanged += (e, o) => { OnPropertyChanged(nameof(Files)); OnPropertyChanged(nameof(IsFileSelected)); };
+            _files.CollectionChanged += (_, _) => { OnPropertyChanged(nameof(Files)); OnPropertyChanged(nameof(IsFileSelected)); };
             _availableCerts = new ObservableCollection<CertReturn>();
-            _availableCerts.CollectionChanged += (e, o) => OnPropertyChanged(nameof(AvailableCerts));
+            _availableCerts.CollectionChanged += (_, _) => OnPropertyChanged(nameof(AvailableCerts));
             LoadHistory();
         }
 
@@ -88,7 +88,7 @@ namespace LorriNex.P7Signer.ViewModels
                 }catch {}
             }
             _historyList = history?.Count > 0 ? new FixedSizedQueue<HistoryEntry>(history, 200) : new FixedSizedQueue<HistoryEntry>(200);
-            _historyList.CollectionChanged += (e, o) =>
+            _historyList.CollectionChanged += (_, _) =>
             {
                 OnPropertyChanged(nameof(HistoryList));
                 ThreadPool.QueueUserWorkItem(UpdateHistory);
@@ -159,9 +159,9 @@ namespace LorriNex.P7Signer.ViewModels
             }
         }
 
-        public void GetCerts(Action<string> message)
+        public void GetCerts(Action<string> onError)
         {
-            var certs = UsbKeyUtilities.ListCerts(message);
+            var certs = UsbKeyUtilities.ListCerts(onError);
             AvailableCerts = new ObservableCollection<CertReturn>();
             foreach (var cert in certs)
             {
@@ -188,7 +188,7 @@ namespace LorriNex.P7Signer.ViewModels
                 using var x509Store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                 x509Store.Open(OpenFlags.OpenExistingOnly);
                 var certCollection = x509Store.Certificates.Find(X509FindType.FindBySerialNumber, _certSerial, false);
-                using var x509Cert = (certCollection[0]);
+                using var x509Cert = certCollection[0];
                 foreach (var file in Files)
                 {
                     await GenerateSignature(file, x509Cert);
@@ -258,38 +258,36 @@ namespace LorriNex.P7Signer.ViewModels
             var tsaServerUrl = X509Extensions.GetTsaUrl(certificate) ?? "http://adobe-timestamp.globalsign.com/tsa/YOUR_TSA_ACCESS_ID";
             if (tsaServerUrl == null)
                 return signedCMS.Encode();
-            var tRequest = Rfc3161TimestampRequest.CreateFromSignerInfo(signedCMS.SignerInfos[0], hashAlgorithmName, requestSignerCertificates: true);
-            var requestBytes = tRequest.Encode();
-            var web = WebRequest.CreateHttp(tsaServerUrl);
-            web.Method = "POST";
-            web.ContentType = "application/timestamp-query";
-            web.ContentLength = requestBytes.Length;
-            using (Stream s = web.GetRequestStream())
+            var timestampRequest = Rfc3161TimestampRequest.CreateFromSignerInfo(signedCMS.SignerInfos[0], hashAlgorithmName, requestSignerCertificates: true);
+            var requestBytes = timestampRequest.Encode();
+            var request = WebRequest.CreateHttp(tsaServerUrl);
+            request.Method = "POST";
+            request.ContentType = "application/timestamp-query";
+            request.ContentLength = requestBytes.Length;
+            using (Stream requestStream = request.GetRequestStream())
             {
-                s.Write(requestBytes,0,requestBytes.Length);
+                requestStream.Write(requestBytes,0,requestBytes.Length);
             }
 
-            byte[] returnBytes;
-            using (var responseStream = web.GetResponse().GetResponseStream())
+            byte[] responseBytes;
+            using (var responseStream = request.GetResponse().GetResponseStream())
             {
-                returnBytes = responseStream.ReadAsBytes();
+                responseBytes = responseStream.ReadAsBytes();
             }
 
-            tRequest.ProcessResponse(returnBytes, out _);
-            var timestampResponse  = new TimeStampResponse(returnBytes);
+            timestampRequest.ProcessResponse(responseBytes, out _);
+            var timestampResponse  = new TimeStampResponse(responseBytes);
             var signedData = new CmsSignedData(signedCMS.Encode());
-            var finalBytes = AddTimeStamp(signedData, timestampResponse.TimeStampToken).GetEncoded();
-            
-            return finalBytes;
+            return AddTimeStamp(signedData, timestampResponse.TimeStampToken).GetEncoded();
         }
 
-        private static CmsSignedData AddTimeStamp(CmsSignedData signedData, TimeStampToken tok)
+        private static CmsSignedData AddTimeStamp(CmsSignedData signedData, TimeStampToken timestampToken)
         {
             var signers = new List<SignerInformation>(signedData.GetSignerInfos().GetSigners().Cast<SignerInformation>());
             var first = signers[0];
 
             // Now we have the signature, add a timestamp counter-signature.
-            var derTst = new DerSet(new Asn1InputStream(tok.GetEncoded()).ReadObject());
+            var derTst = new DerSet(new Asn1InputStream(timestampToken.GetEncoded()).ReadObject());
             var tstAttribute = new Attribute(new DerObjectIdentifier(OidHelper.SmimeTimestampToken), derTst);
             var derEncodableVector = new Asn1EncodableVector { tstAttribute };
             var attributeTable = new AttributeTable(derEncodableVector);
@@ -299,9 +297,7 @@ namespace LorriNex.P7Signer.ViewModels
             signers.Clear();
             signers.Add(first);
             var signerStore = new SignerInformationStore(signers);
-            signedData = CmsSignedData.ReplaceSigners(signedData, signerStore);
-
-            return signedData;
+            return CmsSignedData.ReplaceSigners(signedData, signerStore);
         }
 
 
@@ -336,12 +332,12 @@ namespace LorriNex.P7Signer.ViewModels
                 }
 
                 // Some magic to convert the date time.
-                var signAttr = signer.SignedAttributes?[new DerObjectIdentifier(OidHelper.SigningTime)]?.AttrValues.ToString() ?? "N/A";
+                var signingTime = signer.SignedAttributes?[new DerObjectIdentifier(OidHelper.SigningTime)]?.AttrValues.ToString() ?? "N/A";
                 try
                 {
-                    signAttr = new DerUtcTime(signAttr.StripSpecificChars("[]")).ToDateTime().ToString("R");
+                    signingTime = new DerUtcTime(signingTime.StripSpecificChars("[]")).ToDateTime().ToString("R");
                 }
-                catch (Exception ) { }
+                catch (Exception) { }
 
                 // Data container for the current certificate.
                 var dataContainer = new VerificationDataContainer()
@@ -354,7 +350,7 @@ namespace LorriNex.P7Signer.ViewModels
                                   certificate.SubjectDN.ToString(),
                     SubjectInfo = GetCertificateNamedValues(certificate.SubjectDN),
                     SignatureAlgorithm =  DigestAlgorithms.GetDigest(signer.DigestAlgorithmID.Algorithm.Id),
-                    SignatureTime = signAttr,
+                    SignatureTime = signingTime,
                     TimeStampServer = "N/A",
                     ShowVerification = true,
                 };
@@ -416,14 +412,14 @@ namespace LorriNex.P7Signer.ViewModels
             var keys = new List<DerObjectIdentifier>(x509Name.GetOidList().Cast<DerObjectIdentifier>());
             var values = new List<string>(x509Name.GetValueList().Cast<string>());
             var minLength = Math.Min(keys.Count, values.Count);
-            var returned = new List<CertInfoValueContainer>();
+            var namedValues = new List<CertInfoValueContainer>();
             for (var i = 0; i < minLength; i++)
             {
-                var key = X509Name.DefaultSymbols[keys[i]]?.ToString() ?? keys[i].ToString();
-                returned.Add(new CertInfoValueContainer(){Name = key, Value = values[i] });
+                var name = X509Name.DefaultSymbols[keys[i]]?.ToString() ?? keys[i].ToString();
+                namedValues.Add(new CertInfoValueContainer(){Name = name, Value = values[i] });
             }
 
-            return returned;
+            return namedValues;
         }
         
 

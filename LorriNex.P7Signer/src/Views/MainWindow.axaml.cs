@@ -39,7 +39,7 @@ namespace LorriNex.P7Signer.Views
             MinimizeWindow = ReactiveCommand.Create(() => { WindowState = WindowState.Minimized; });
 
             // Pressing the top bar or the logo starts dragging the window.
-            this.FindControl<Border>("TopBar").PointerPressed += (o, e) => { base.BeginMoveDrag(e); };
+            this.FindControl<Border>("TopBar").PointerPressed += (o, e) => { BeginMoveDrag(e); };
             this.FindControl<Image>("LogoImage").PointerPressed += (o, e) => { BeginMoveDrag(e); };
 
             CertSelectionBox = SigningControl.FindControl<ComboBox>("CertSelectionBox");
@@ -65,7 +65,7 @@ namespace LorriNex.P7Signer.Views
             hashSelectionBox.SelectedItem = "SHA256";
 
             FileListBox = SigningControl.FindControl<ListBox>("FileList");
-            FileListBox.SelectionChanged += (e, o) =>
+            FileListBox.SelectionChanged += (_, _) =>
             {
                 // Selecting a listed file removes it from ViewModel.Files, once the selection has
                 // finished changing.
@@ -77,7 +77,7 @@ namespace LorriNex.P7Signer.Views
 
 
             // Any click in the window hides the verification tooltips.
-            this.PointerPressed += (e, o) => { VerificationControl.VerificationInfoContainer.HideTooltips(); };
+            this.PointerPressed += (_, _) => { VerificationControl.VerificationInfoContainer.HideTooltips(); };
         }
 
         private ComboBox CertSelectionBox { get; }
@@ -114,10 +114,10 @@ namespace LorriNex.P7Signer.Views
         {
             await Task.Run(() =>
             {
-                ViewModel.GetCerts(s =>
+                ViewModel.GetCerts(errorKey =>
                 {
                     Dispatcher.UIThread.Post(() => MessageBox.Show(this,
-                        LanguageUtils.Translated(s, "Something went wrong."),
+                        LanguageUtils.Translated(errorKey, "Something went wrong."),
                         LanguageUtils.Translated("Msg_GenericError", "Error"), Models.MessageBoxButtons.Ok));
 
                 });

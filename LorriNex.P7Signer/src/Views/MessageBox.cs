@@ -96,7 +96,7 @@ namespace LorriNex.P7Signer.Views {
             } 
             
             var tcs = new TaskCompletionSource<MessageBoxResult>();
-            msgBox.Closed += (e,o) => {
+            msgBox.Closed += (_, _) => {
                 // TrySetResult keeps a second Closed event from throwing.
                 tcs.TrySetResult(res);
             };

@@ -11,8 +11,6 @@ using LorriNex.Core.Functions;
 using LorriNex.Core.Models;
 using LorriNex.P7Signer.Models;
 using LorriNex.Translations;
-using Button = Avalonia.Controls.Button;
-using MessageBox = LorriNex.P7Signer.Views.MessageBox;
 
 namespace LorriNex.P7Signer.Views.Components
 {
