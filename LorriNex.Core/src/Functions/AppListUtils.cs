@@ -132,13 +132,9 @@ namespace LorriNex.Core.Functions
 
                 config.KnownApplications.Remove(configAppsToRemove);
                 config.KnownApplications.AddRange(configAppsToAdd);
-                config.KnownApplications.Sort((first, second) => !first.IsInstalled
-                    ? !second.IsInstalled
-                        ? string.CompareOrdinal(first.FullName, second.FullName)
-                        : -1
-                    : !second.IsInstalled
-                        ? 1
-                        : string.CompareOrdinal(first.FullName, second.FullName));
+                config.KnownApplications.Sort((first, second) => first.IsInstalled == second.IsInstalled
+                    ? string.CompareOrdinal(first.FullName, second.FullName)
+                    : first.IsInstalled ? 1 : -1);
                 await ConfigManager.UpdateConfig(config);
             }
             catch (Exception)
